@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+using Borland.Delphi;
+using FboitesDiverses.Units;
+using fgeneral.Units;
+using FDeclar.Units;
+
+namespace FListeChoix
+{
+}

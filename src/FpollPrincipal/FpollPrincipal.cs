@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+using Borland.Delphi;
+using FScanUnit.Units;
+using FPrin.Units;
+using fgeneral.Units;
+using FDeclar.Units;
+using FboitesDiverses.Units;
+
+namespace FpollPrincipal
+{
+}
