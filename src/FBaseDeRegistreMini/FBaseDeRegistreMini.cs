@@ -42,3 +42,24 @@ namespace FBaseDeRegistreMini
 		XHKDD = 6,
 	}
 }
+
+namespace FBaseDeRegistreMini
+{
+	/// <summary>
+	/// An open registry key: its handle, and whether CloseKey leaves the flush to the system.
+	/// </summary>
+	public class MTRegKeyHandle
+	{
+		public uint Handle;
+		public bool LazyWrite;
+	}
+
+	/// <summary>
+	/// Size and type of a registry value.
+	/// </summary>
+	public struct MTRegDataInfo
+	{
+		public uint DataSize;
+		public MTRegDataType RegData;
+	}
+}

@@ -197,6 +197,9 @@ namespace FBaseDeRegistreMini {
 		/// <summary>
 		/// Runs once. The root key is not closed here.
 		/// </summary>
+		public void Free() {
+			Borland.Delphi.TObjectHelper.Free(this);
+		}
 		public virtual void Dispose() {
 			if (!Disposed_) {
 				CloseKey();

@@ -115,6 +115,9 @@ namespace FClavierAsync {
 			}
 		}
 
+		public void Free() {
+			Borland.Delphi.TObjectHelper.Free(this);
+		}
 		protected void Dispose() {
 			if (!Disposed) {
 				Disposed = true;

@@ -1,15 +1,11 @@
 using System;
 using System.Windows.Forms;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Microsoft.WindowsCE.Forms;
 using FDecodeurGen.Units;
 using FPrin.Units;
-using FxBasic.Units;
 using fgeneral.Units;
-using FScanUnit.Units;
 using FboitesDiverses.Units;
-using FjobCourant.Units;
 using FRegles.Units;
 using fdateheure.Units;
 

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Borland.Delphi;
 using FPrin.Units;
 using FDecodeurGen.Units;
-using FScanUnit.Units;
 using FboitesDiverses.Units;
 using fgeneral.Units;
 using FDeclar.Units;

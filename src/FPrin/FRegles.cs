@@ -1,14 +1,10 @@
 using System.Windows.Forms;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Fproprietes.Units;
-using FjobCourant.Units;
 using fgeneral.Units;
 using FDeclar.Units;
 using FboitesDiverses.Units;
 using FDecodeurGen.Units;
-using FScanUnit.Units;
-using FboitesMasque.Units;
 
 namespace FPrin
 {

@@ -2,28 +2,18 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using FPrin.Units;
 using fgeneral.Units;
 using FDeclar.Units;
-using FScanUnit.Units;
-using FchargerTerminaux.Units;
 using Fproprietes.Units;
-using FDiversUnit.Units;
 using FboitesDiverses.Units;
 using FboitesAutres.Units;
 using FpollPrincipal.Units;
 using FboitesSaisiesCabQte.Units;
 using FboitesSaisiesCabSig.Units;
-using FConfigFiche.Units;
-using FSelectionFiche.Units;
-using FExplCarte.Units;
-using FboitesMasque.Units;
 using Flicence.Units;
 using fdateheure.Units;
 using FfichierAffiche.Units;
-using FopenSave.Units;
-using FjobCourant.Units;
 
 namespace FPrin
 {

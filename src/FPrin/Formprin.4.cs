@@ -2,11 +2,7 @@ using System;
 using System.Windows.Forms;
 using Borland.Delphi;
 using Borland.Delphi.Units;
-using Borland.Delphi.Exceptions;
-using Borland.Delphi.Constants;
-using Borland.Delphi.Classes;
 using fgeneral.Units;
-using Borland.Delphi.System;
 
 namespace FPrin
 {

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Borland.Delphi;
 using FboitesDiverses.Units;
-using FMemories.Units;
 using FPrin.Units;
 using fgeneral.Units;
 using FDeclar.Units;

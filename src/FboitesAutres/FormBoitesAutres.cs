@@ -12,7 +12,6 @@ using System.Drawing;
 using System.Data.SqlTypes;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Borland.Delphi.Units.Data;
 using System.Threading;
 using fgeneral.Units;
 

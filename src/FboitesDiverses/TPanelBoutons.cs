@@ -4,14 +4,9 @@ using Borland.Delphi;
 using FDecodeurGen.Units;
 using FPrin.Units;
 using FDeclar.Units;
-using FScanUnit.Units;
 using fgeneral.Units;
-using ChargerOneInfo.Units;
 using FboitesSaisiesCabSig.Units;
 using FboitesSaisiesCabQte.Units;
-using FboitesMasque.Units;
-using FConfigFiche.Units;
-using FDiversUnit.Units;
 using Flicence.Units;
 
 namespace FboitesDiverses

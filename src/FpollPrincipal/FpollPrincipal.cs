@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Borland.Delphi;
-using FScanUnit.Units;
 using FPrin.Units;
 using fgeneral.Units;
 using FDeclar.Units;

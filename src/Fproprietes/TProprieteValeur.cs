@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Borland.Delphi;
 using fgeneral.Units;
 using FDeclar.Units;
-using FScanUnit.Units;
 using FboitesDiverses.Units;
 
 namespace Fproprietes

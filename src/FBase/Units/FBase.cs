@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using dbuttonpda;
 using Microsoft.WindowsCE;
 
 namespace FBase.Units

@@ -362,6 +362,19 @@ namespace FBase.Units
         }
 
         /// <summary>
+        /// majuscule d'une Ansi String
+        /// </summary>
+        /// <param name="chaine"></param>
+
+        internal static AnsiString B_UPCASEANSISTR(AnsiString chaine)
+        {
+            AnsiString result = new AnsiString(new byte[chaine.Data.Length]);
+            for (int i = 0; i < chaine.Data.Length; i++)
+                result.Data[i] = (byte)B_UPCASEANSICHAR((AnsiChar)chaine.Data[i]);
+            return (result);
+        }
+
+        /// <summary>
         /// Retourne les octets libres de la ram en pda  (en desktop on utilise la valeur par défaut de l'environnement)  
         /// </summary>
         /// <returns></returns>

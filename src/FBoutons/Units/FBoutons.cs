@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using Borland.Delphi;
 using Borland.Delphi.Units;
-using Borland.Vcl;
-using Borland.CrossPlatform;
 
 namespace FBoutons.Units
 {

@@ -6,15 +6,7 @@ namespace FDecodeurGen.Units
     using Borland.Delphi;
     using Borland.Delphi.Units;
     using FDecodeurGen.Units;
-    using FListeDeLigne.Units;
-    using FListeToolTips.Units;
     using FMateriel.Units;
-    using ueApp;
-    using ueEclasse;
-    using ueEcran;
-    using ueHTTP;
-    using ueLib;
-    using ueWDefScan;
     
     
     public sealed partial class FDecodeurGen

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Borland.Delphi;
-using Borland.Delphi.Interop.Delphi;
 
 namespace FExcel.Units
 {

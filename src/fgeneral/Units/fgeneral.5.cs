@@ -6,8 +6,6 @@ using Borland.Delphi;
 using System.Reflection;
 using System.Windows.Forms;
 using Borland.Delphi.Units;
-using Borland.Delphi.Classes;
-using Borland.Delphi.System;
 using static Borland.Delphi.Units.System;
 using FMateriel.Units;
 

@@ -300,7 +300,7 @@ namespace fgeneral.Units
                         s_jj = Borland.Delphi.Units.System.gj(jj);
                         while (s_jj.Length < 2) s_jj = ("0" + s_jj);
                         s_jdelasem = Borland.Delphi.Units.System.gj(jo);
-                        s_jdelasemnum = Borland.Delphi.Units.System.hk(oDatesNames.ShortLundiDimanche[jo - 1]);
+                        s_jdelasemnum = Borland.Delphi.Units.System.hk(hw[jo - 1]);
                         // aa is reused here to hold the second. This is only correct because s_aa
                         // was already built from the year above, so this assignment must stay
                         // after it.

@@ -1,18 +1,10 @@
 using System;
 using System.IO.Ports;
-using Escape;
-using fMath;
-using IniEdit;
 using Borland.Delphi.Units;
 using FMateriel.Units;
-using fChrono.Units;
 #if USEOOLE
 using TEnsimog.Code;
 #endif
-using fGestComSQL.Units;
-using fdevivo.Units;
-using fdevivolecture.Units;
-using fdevivoEcr.Units;
 
 
 namespace fgeneral.Units {
