@@ -8,7 +8,7 @@ using System.Text;
 
 namespace Borland.Delphi.Units
 {
-	public static class System
+	public static partial class System
 	{
 		/// <summary>Exception object of the handler being run (set by the callers' except blocks).</summary>
 		public static object fx;
