@@ -437,10 +437,10 @@ namespace FPrin {
             // The signer starts as a single NUL character, the same marker the dialogs return on
             // cancel.
             signataire = '\0' + "";
-            Fproprietes.TUnObjetPropriete[] VListePropriete = null;
+            Fproprietes.Units.Fproprietes.TUnObjetPropriete[] VListePropriete = null;
             int n = 0;
             int i = 0;
-            Fproprietes.TUnObjetPropriete TrS = default (Fproprietes.TUnObjetPropriete);
+            Fproprietes.Units.Fproprietes.TUnObjetPropriete TrS = default (Fproprietes.Units.Fproprietes.TUnObjetPropriete);
             string VNomPropriete = null;
             string VLibelle = null;
             string VInfo = null;

@@ -593,13 +593,13 @@ namespace FPrin
             Vrai = true;
 
             bool AfficheRetBool;
-            Fproprietes.TUnObjetDef[] TabObjet;
+            Fproprietes.Units.Fproprietes.TUnObjetDef[] TabObjet;
             int Indice,
             ICount,
             EnumCuboucle,
             FinBoucle;
             bool TrouveRetBool;
-            Fproprietes.TUnObjetDef ObjetDef;
+            Fproprietes.Units.Fproprietes.TUnObjetDef ObjetDef;
             String LstOption,
             TempStr,
             ListeLibelles,
@@ -939,7 +939,7 @@ namespace FPrin
                         // Val reports the position of the first bad character in TempInt3, and 0
                         // means the whole text was numeric. A name such as
                         // "MENUOPT_CONFIGMENUX_DEFS" therefore opens nothing and returns false.
-                        ValNum = Borland.Delphi.Units.System.Val(MenuOpt_ConfigMenu, ref TempInt3);
+                        ValNum = (int)Borland.Delphi.Units.System.Val(MenuOpt_ConfigMenu, ref TempInt3);
                         if (
                         TempInt3 == 0
                         )

@@ -21,8 +21,8 @@ namespace FPrin
             int NbObjProp, i, j, k, ObjCours;
             bool Aff, Fini;
             string NBD, Boite, Produit, LibelleObj = default, InfoObj = default;
-            Fproprietes.TUnObjetPropriete[] PropObjProp = null, PropObjPropLoc = null;
-            Fproprietes.TUnObjetPropriete PropObj;
+            Fproprietes.Units.Fproprietes.TUnObjetPropriete[] PropObjProp = null, PropObjPropLoc = null;
+            Fproprietes.Units.Fproprietes.TUnObjetPropriete PropObj;
             int NbObjLoc;
             string CoursObjetLoc, RetBoite, Saisie, RetMsgLoc, DetailLoc;
             byte ModificationValeurProp, BoiteOption;
@@ -37,7 +37,7 @@ namespace FPrin
             byte BoiteOption2;
             string SaisieDico;
             int NbS, NbDico, RadioIni2, ValeurMax2, ValeurMin2, ValeurSaisie2;
-            Fproprietes.TUnObjetPropriete[] PropDicoProp, PropDicoPropLoc;
+            Fproprietes.Units.Fproprietes.TUnObjetPropriete[] PropDicoProp, PropDicoPropLoc;
             string Produit2, Texte3;
             string RetMsg2;
 

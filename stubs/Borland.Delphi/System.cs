@@ -20,7 +20,9 @@ namespace Borland.Delphi.Units
 		public static IProxySystemSupport ProxySystemSupport;
 		public static Hashtable MethodMaps;
 
-		static Encoding Ansi => Encoding.Default;
+		// Ansi text is one byte a character, as the callers write it with (byte)char: Latin-1, not
+		// the host's Encoding.Default (UTF-8 or ASCII under Mono).
+		static Encoding Ansi => Encoding.GetEncoding(28591);
 
 		// Strings: comparisons give 0 when equal, below 0 or above 0 otherwise (null is '').
 		public static int ha(string a, string b) => string.CompareOrdinal(a ?? "", b ?? "");
@@ -116,11 +118,20 @@ namespace Borland.Delphi.Units
 		}
 		public static double ConvertToExtended(string S, ref int Code) => Val(S, ref Code);
 		public static double gg(string S, ref int Code) => Val(S, ref Code);
-		public static int ge(string S, ref int Code) => (int)Val(S, ref Code);
-		public static int ValLong(string S, ref int Code) => (int)Val(S, ref Code);
-		public static byte gc(string S, ref int Code) => (byte)Val(S, ref Code);
-		public static ushort gd(string S, ref int Code) => (ushort)Val(S, ref Code);
-		public static long gf(string S, ref int Code) => (long)Val(S, ref Code);
+
+		/// <summary>Delphi Val into an integer: no decimal point nor exponent.</summary>
+		static long ValInteger(string S, ref int Code)
+		{
+			S = S ?? "";
+			int bad = S.IndexOfAny(new[] { '.', 'e', 'E' });
+			if (bad >= 0 && S.IndexOf('$') < 0) { Code = bad + 1; return 0; }
+			return (long)Val(S, ref Code);
+		}
+		public static int ge(string S, ref int Code) => (int)ValInteger(S, ref Code);
+		public static int ValLong(string S, ref int Code) => (int)ValInteger(S, ref Code);
+		public static byte gc(string S, ref int Code) => (byte)ValInteger(S, ref Code);
+		public static ushort gd(string S, ref int Code) => (ushort)ValInteger(S, ref Code);
+		public static long gf(string S, ref int Code) => ValInteger(S, ref Code);
 
 		// Sets of 0..255 held as a bit array of Size bytes.
 		public static byte[] gp(int Low, int High, int Size)
