@@ -78,7 +78,7 @@ namespace Borland.Delphi.Units
 		public static string gj(long Value) => IntToStr(Value);
 
 		// Numbers.
-		public static long fz(double X) => (long)Math.Round(X);
+		public static long fz(double X) => (long)Math.Truncate(X);
 		public static long Trunc(double X) => (long)Math.Truncate(X);
 		public static long trunc(double X) => Trunc(X);
 

@@ -384,7 +384,7 @@ namespace FBase.Units
                                             // out of order.
                                             if ((codeinter == 0) && (trischgt == false))
                                             {
-                                                if (Borland.Delphi.Units.System.CompareAnsiData(jj1.Data, B_memp.Data) < 0)
+                                                if (Borland.Delphi.Units.System.CompareAnsiData(jj1.Data, Tabvir[ipremier-2].Data) < 0)
                                                     trischgt = true;
                                                 B_memp = jj1;
                                             }

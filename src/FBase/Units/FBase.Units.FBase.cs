@@ -96,7 +96,7 @@ namespace FBase.Units
                                         {
                                             lglig--;
                                             if (lglig > 0)
-                                                LigGauche = Encoding.ASCII.GetString(buffer, j, lglig);
+                                                LigGauche = Borland.Delphi.Units.System.ho((byte[])(object)Borland.Delphi.Units.System.gk(buffer, typeof(byte).TypeHandle, j, lglig));
                                             else
                                                 LigGauche = "";
                                         }
@@ -107,10 +107,10 @@ namespace FBase.Units
                                         }
                                     }
                                     else
-                                        LigGauche = Encoding.ASCII.GetString(buffer, j, lglig);
+                                        LigGauche = Borland.Delphi.Units.System.ho((byte[])(object)Borland.Delphi.Units.System.gk(buffer, typeof(byte).TypeHandle, j, lglig));
                                 }
                                 else
-                                    LigGauche = Encoding.ASCII.GetString(buffer, j, lglig);
+                                    LigGauche = Borland.Delphi.Units.System.ho((byte[])(object)Borland.Delphi.Units.System.gk(buffer, typeof(byte).TypeHandle, j, lglig));
                             }
                             else
                                 LigGauche = "";
@@ -128,7 +128,7 @@ namespace FBase.Units
                                     {
                                         lglig--;
                                         if (lglig > 0)
-                                            LigGauche = Encoding.ASCII.GetString(buffer, 0, lglig);
+                                            LigGauche = Borland.Delphi.Units.System.ho((byte[])(object)Borland.Delphi.Units.System.gk(buffer, typeof(byte).TypeHandle, 0, lglig));
                                         else
                                             LigGauche = "";
                                     }
@@ -139,10 +139,10 @@ namespace FBase.Units
                                     }
                                 }
                                 else
-                                    LigGauche = Encoding.ASCII.GetString(buffer, 0, lglig);
+                                    LigGauche = Borland.Delphi.Units.System.ho((byte[])(object)Borland.Delphi.Units.System.gk(buffer, typeof(byte).TypeHandle, 0, lglig));
                             }
                             else
-                                LigGauche = Encoding.ASCII.GetString(buffer, 0, lglig);
+                                LigGauche = Borland.Delphi.Units.System.ho((byte[])(object)Borland.Delphi.Units.System.gk(buffer, typeof(byte).TypeHandle, 0, lglig));
                         }
                         else
                         {
@@ -656,6 +656,8 @@ namespace FBase.Units
                                     }
                                     else
                                         STxt = champTE;
+                                    if (majusrech == bTrue)
+                                        STxt = B_UPCASESTR(STxt);
                                     sTxt = infotxt;
                                     if (typechamp == 1)
                                     {
@@ -731,6 +733,8 @@ namespace FBase.Units
                                         }
                                         else
                                             STxt = champTE;
+                                        if (majusrech == bTrue)
+                                            STxt = B_UPCASESTR(STxt);
                                         sTxt = infotxt;
                                         if (typechamp == 1)
                                         {
@@ -1027,6 +1031,8 @@ namespace FBase.Units
                                     }
                                     else
                                         STxt = champTE;
+                                    if (majusrech == bTrue)
+                                        STxt = B_UPCASESTR(STxt);
                                     sTxt = infotxt;
                                     if (typechamp == 1)
                                     {

@@ -44,12 +44,13 @@ namespace FBase.Units
 					}
 					if ( spl ) { // Détection si fin de segment (genre EOF) à la fin du fichier
 						if ( corrigeEof ) {
-							// Result 0 replaces the length with the corrected one. Result 1 fails
+							// Result 0 replaces the length with the corrected one and counts again. Result 1 fails
 							// only when a record length is given, and results 2 and 3 always fail.
 							switch(B_RETIREEOF( pathnomfic, ref lgcorr )) {
 								case 0:
 								{
 									t = lgcorr;
+									if ( lgenreg > 0 ) BVi = BF_TESTNBENREG( t, lgenreg );
 									break;
 								}
 								case 1:

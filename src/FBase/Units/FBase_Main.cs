@@ -1353,10 +1353,8 @@ namespace FBase.Units
                         {
                             L = posficLit + W_stream; //fin du bloc du buffer
                             posbuflit = W_stream + 1; /* a partir de la position du buffer */
-                            // D is taken from nboctstream minus the buffer length and not from the
-                            // file position, so it counts as if the buffer began at the start of
-                            // the file. It is capped at MaxLgLit.
-                            D = nboctstream - W_stream;
+                            // D is what the file holds after the buffer, capped at MaxLgLit.
+                            D = nboctstream - (int)(L - 1);
                             if (D > MaxLgLit)
                             {
                                 D = MaxLgLit;
