@@ -89,7 +89,7 @@ namespace FDecodeurGen
 		/// Copying the struct copies only the array references. Call this on a copy so that it gets
 		/// its own arrays and no longer changes the original's.
 		/// </summary>
-		public void CopyArrays()
+		public void dr()
 		{
 			if (suffix != null)
 				suffix = (byte[])suffix.Clone();

@@ -1,5 +1,4 @@
 namespace FDecodeurGen.Units {
-	using DateUtils = Borland.Delphi.Units.DateUtils;
 	using Borland.Delphi;
 	using System;
 	using System.IO;
@@ -860,6 +859,50 @@ namespace FDecodeurGen.Units {
 				Result = false;
 			}
 			return Result;
+		}
+		// Sauve la configuration de chaque symbologie connue (LXE_DCDSYMBNOM) dans
+		// XLXE_DCDPARAMORIG, que LXE_DCDRESTAUREPARAM renvoie au lecteur. Les codes UPC/EAN 7 à 11
+		// partagent un seul nom, sauvé une fois. Comme pour LXEScannerSetWindow, seul un retour 1
+		// compte comme réussi.
+		internal static void LXE_DCDSAUVEPARAM() {
+			int i, n, ret;
+			byte[]? temp;
+			TLXE_SCANSYMBOLOGY TmpScan;
+			TLXE_SCANSYMBOLOGY[] sauve = new TLXE_SCANSYMBOLOGY[19];
+			n = 0;
+			for (i = 1; i <= 19; i++) {
+				if (i >= 8 && i <= 11) {
+					continue;
+				}
+				TmpScan = default;
+				TmpScan.__Initialize__();
+				ref byte[] nameRef = ref TmpScan.sname;
+				byte[] source = new byte[256];
+				Borland.Delphi.Units.System.hr(ref source, 255, LXE_DCDSYMBNOM((char) i));
+				Borland.Delphi.Units.System.hb(ref nameRef, source, 32);
+				TmpScan.enregok = true;
+				temp = LXE_DCDRENVSCANBUF(TmpScan);
+				if (temp != null) {
+					try {
+						ret = LXEScannerSymGetConfig(temp);
+					}
+					catch (Exception ex) {
+						object exObj = ex is RuntimeWrappedException ? ((RuntimeWrappedException) ex).WrappedException : ex;
+						Borland.Delphi.Units.System.fx = exObj;
+						ret = 0;
+						Borland.Delphi.Units.System.fx = null;
+					}
+					if (ret == 1) {
+						TmpScan = LXE_DCDRENVSCANSYMB(temp);
+						if (TmpScan.enregok) {
+							sauve[n] = TmpScan;
+							n++;
+						}
+					}
+				}
+			}
+			Array.Resize(ref sauve, n);
+			XLXE_DCDPARAMORIG = sauve;
 		}
 		internal static void LXE_DCDRESTAUREPARAM() {
 			bool _true = true;

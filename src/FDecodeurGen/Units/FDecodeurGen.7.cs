@@ -5,7 +5,6 @@ namespace FDecodeurGen.Units
     using System.Windows.Forms;
     using Borland.Delphi;
     using Borland.Delphi.Units;
-    using FDecodeurGen.Units;
     using FMateriel.Units;
     
     
@@ -748,6 +747,13 @@ namespace FDecodeurGen.Units
         public static void Initialiser()
         {
             DCDRAZPARAM();
+        }
+
+        // Initialisation de l'unité : le type de décodeur est fixé dès le départ (65535 hors
+        // terminal, tous les appels DCD* sont alors sans effet).
+        internal static void ij()
+        {
+            Initialiser();
         }
     }
 }

@@ -770,4 +770,9 @@ namespace FDecodeurGen.Units {
         }
     }  //* CLASS FDecodeurGen
 
+    //* Types de code (codeID) des codes-barres 2D : PDF417, Aztec, Datamatrix, Maxicode, QR Code
+    internal static class Lignebarrecode {
+        internal const string codesbarres2d = "\u0010\u0014\u0015\u0016\u0017";
+    }
+
 }  //* NAMESPACE FDecodeurGen.Units

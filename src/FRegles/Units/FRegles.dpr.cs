@@ -258,6 +258,54 @@ namespace FRegles.Units
         }
 
         /// <summary>
+        /// Rebuilds the memorised string from the zones marked AMemoriser that the scan filled, in
+        /// table order, from their raw content (extraction is for primary and secondary fields
+        /// only). With SepMemorActif they are joined by SepMemor. Otherwise each keeps its native
+        /// identification: fixed lengths are joined as they are, a descriptor goes back in front
+        /// of its zone (a variable-length zone is then closed by the GS character, DCDASCII29LIT,
+        /// before the next one), and separated zones are joined by SepZones.
+        /// </summary>
+        internal static string REGLECABMEMORISATION(int NbZones, int IdZones, char SepZones, char SepMemor, bool SepMemorActif)
+        {
+            string RET, Sep, Ch;
+            int i;
+            RET = "";
+            Sep = "";
+            for (i = 0; i < NbZones; i++)
+            {
+                if (VG_FTabRegleCabZone[i].AMemoriser && (VG_FTabRegleCabZone[i].RetTraite > 0))
+                {
+                    Ch = VG_FTabRegleCabZone[i].RetZoneBrute;
+                    RET = RET + Sep;
+                    if (SepMemorActif)
+                    {
+                        RET = RET + Ch;
+                        Sep = CharToStr(SepMemor);
+                    }
+                    else
+                    {
+                        switch (IdZones)
+                        {
+                            case 1:
+                                RET = RET + VG_FTabRegleCabZone[i].Descripteur + Ch;
+                                Sep = (VG_FTabRegleCabZone[i].NbreCar == 0) ? CharToStr(DCDASCII29LIT()) : "";
+                                break;
+                            case 2:
+                                RET = RET + Ch;
+                                Sep = CharToStr(SepZones);
+                                break;
+                            default:
+                                RET = RET + Ch;
+                                break;
+                        }
+                    }
+                }
+            }
+
+            return RET;
+        }
+
+        /// <summary>
         /// Returns 0 when no rule applies or the result is neutral, 1 when the scan is accepted,
         /// and 2 when it is rejected. RegleStatut becomes 0, 2 or 3 in the same three cases.
         /// </summary>
@@ -680,6 +728,113 @@ namespace FRegles.Units
             if (VG_FRegleCab.RegleStatut == 2)
             {
                 return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Loads the rule of the primary zone whose number (1 to 9, the value of
+        /// Prop_Champ..._RegleZone) is given in Parametres: the rule Prop_Regle&lt;n&gt; that the zone
+        /// Prop_RegleDef&lt;k&gt; is assigned to, and every zone assigned to that rule, in zone order.
+        /// The rule is then active for the next scan (RegleStatut 1); a rule set to inactive lets
+        /// the scan through unchanged. ListeCab lists the barcode types accepted ("" for all).
+        /// Returns "" or the error message.
+        /// </summary>
+        public static string REGLECABAFFECTE(byte Version, string Parametres, string ListeCab)
+        {
+            int err = 0;
+            int NoZone, NoRegle, k, n;
+            string p, s;
+            REGLECABRAZ();
+            NoRegle = 0;
+            NoZone = Borland.Delphi.Units.System.ValLong(Parametres, ref err);
+            if ((Version == 1) && (err == 0) && (NoZone >= 1) && (NoZone <= 9))
+            {
+                NoRegle = Borland.Delphi.Units.System.ValLong(Fproprietes.Units.Fproprietes.OBJET_LITVALEURINDEXINTERNEPROPRIETE("Prop_RegleDef" + NoZone.ToString() + "_NomRegle", ref err), ref err);
+            }
+
+            if (NoRegle <= 0)
+            {
+                return "Traitement Cab / Zone " + Parametres + " non affectée à une Règle";
+            }
+
+            p = "Prop_Regle" + NoRegle.ToString();
+            VG_FRegleCab.NomRegle = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETESTRING(p + "_NomRegle", ref err);
+            VG_FRegleCab.IdZones = (byte)(Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEINTEGER(p + "_Identification", ref err) - 1);
+            // The zone separator is one character, 'p' and 'v' standing for ';' and ','.
+            s = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETESTRING(p + "_SepZones", ref err);
+            VG_FRegleCab.SepZones = (CompareStr(s, "") == 0) ? '\0' : (s[0] == 'p') ? ';' : (s[0] == 'v') ? ',' : s[0];
+            VG_FRegleCab.ModeMemor = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEINTEGER(p + "_ModeMemor", ref err) == 2;
+            // An empty memorisation separator keeps the zones' native identification.
+            s = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETESTRING(p + "_SepMemor", ref err);
+            VG_FRegleCab.SepMemorActif = CompareStr(s, "") != 0;
+            VG_FRegleCab.SepMemor = VG_FRegleCab.SepMemorActif ? s[0] : '\0';
+            VG_FRegleCab.ListeCab = ListeCab;
+            n = 0;
+            for (k = 1; k <= 9; k++)
+            {
+                p = "Prop_RegleDef" + k.ToString();
+                if (Borland.Delphi.Units.System.ValLong(Fproprietes.Units.Fproprietes.OBJET_LITVALEURINDEXINTERNEPROPRIETE(p + "_NomRegle", ref err), ref err) == NoRegle)
+                {
+                    System.Array.Resize(ref VG_FTabRegleCabZone, n + 1);
+                    VG_FTabRegleCabZone[n].NomZone = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETESTRING(p + "_NomZone", ref err);
+                    VG_FTabRegleCabZone[n].Descripteur = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETESTRING(p + "_Descripteur", ref err);
+                    VG_FTabRegleCabZone[n].NbreCar = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEINTEGER(p + "_NbreCar", ref err);
+                    VG_FTabRegleCabZone[n].Requise = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEBOOLEAN(p + "_Requise", ref err);
+                    VG_FTabRegleCabZone[n].AMemoriser = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEBOOLEAN(p + "_AMemoriser", ref err);
+                    VG_FTabRegleCabZone[n].ExtPosDeb = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEINTEGER(p + "_ExtPosDeb", ref err);
+                    VG_FTabRegleCabZone[n].ExtNbcar = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEINTEGER(p + "_ExtNbcar", ref err);
+                    // An extraction position of 0 means no extraction.
+                    VG_FTabRegleCabZone[n].ExtActif = VG_FTabRegleCabZone[n].ExtPosDeb > 0;
+                    if (k == NoZone)
+                    {
+                        VG_FRegleCab.RegleNoZonePrimaire = n;
+                    }
+
+                    n++;
+                }
+            }
+
+            VG_FRegleCab.RegleOk = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEBOOLEAN("Prop_Regle" + NoRegle.ToString() + "_Actif", ref err);
+            VG_FRegleCab.RegleVersionPrec = Version;
+            VG_FRegleCab.RegleParametresPrec = Parametres;
+            VG_FRegleCab.RegleStatut = 1;
+            return "";
+        }
+
+        /// <summary>
+        /// Gives a field its part of the last accepted scan. With ZoneMemor, NomZoneOuRegle names
+        /// the rule and Valeur is its memorised string; otherwise it names a zone of the rule and
+        /// Valeur is that zone's net value, InformArrivee telling whether the scan held the zone.
+        /// Returns false when the rule or zone is not among those loaded.
+        /// </summary>
+        public static bool REGLECABLITZONE(bool ZoneMemor, string NomZoneOuRegle, ref string Valeur, ref bool InformArrivee)
+        {
+            int i, l;
+            Valeur = "";
+            InformArrivee = false;
+            if (ZoneMemor)
+            {
+                if (CompareStr(VG_FRegleCab.NomRegle, NomZoneOuRegle) != 0)
+                {
+                    return false;
+                }
+
+                Valeur = VG_FRegleCab.RegleRetZoneMemorisation;
+                InformArrivee = true;
+                return true;
+            }
+
+            l = (VG_FTabRegleCabZone != null) ? VG_FTabRegleCabZone.Length : 0;
+            for (i = 0; i < l; i++)
+            {
+                if (CompareStr(VG_FTabRegleCabZone[i].NomZone, NomZoneOuRegle) == 0)
+                {
+                    Valeur = VG_FTabRegleCabZone[i].RetZoneNette;
+                    InformArrivee = VG_FTabRegleCabZone[i].RetTraite == 1;
+                    return true;
+                }
             }
 
             return false;
