@@ -192,7 +192,7 @@ public sealed partial class FpollExecute
                 }
                 else
                 {
-                    Valtp = POLLCOVALCHAINE(LigFuseau);
+                    Valtp = TN(LigFuseau);
                     if (Valtp < 0 || Valtp > 1)
                     {
                         Resultat = 2;
@@ -215,7 +215,7 @@ public sealed partial class FpollExecute
                 }
                 else
                 {
-                    Valtp = POLLCOVALCHAINE(LigNumStat);
+                    Valtp = TN(LigNumStat);
                     if (Valtp <= 0 || Valtp > 251)
                     {
                         Resultat = 2;
@@ -270,7 +270,7 @@ public sealed partial class FpollExecute
                 }
                 else
                 {
-                    Valtp = POLLCOVALCHAINE(LigHostChoix);
+                    Valtp = TN(LigHostChoix);
                     if (Valtp < 1 || Valtp > 3)
                     {
                         HostChoix = 1;
@@ -297,7 +297,7 @@ public sealed partial class FpollExecute
                 }
                 else
                 {
-                    Valtp = POLLCOVALCHAINE(LigPortTcp);
+                    Valtp = TN(LigPortTcp);
                     // Both ports accept only 1 to 30000. Anything else, including text that does
                     // not parse, falls back to 12345 for TCP and 1080 for the proxy.
                     if (Valtp < 1 || Valtp > 30000)
@@ -319,8 +319,8 @@ public sealed partial class FpollExecute
                 }
                 else
                 {
-                    Valtp = POLLCOVALCHAINE(LigProxyActif);
-                    if (Valtp is < 1 or > 1)
+                    Valtp = TN(LigProxyActif);
+                    if (Valtp is < 0 or > 1)
                     {
                         ProxyActif = 0;
                         Resultat = 2;
@@ -339,7 +339,7 @@ public sealed partial class FpollExecute
                 }
                 else
                 {
-                    Valtp = POLLCOVALCHAINE(LigProxyPort);
+                    Valtp = TN(LigProxyPort);
                     if (Valtp < 1 || Valtp > 30000)
                     {
                         ProxyPort = 1080;
@@ -359,7 +359,7 @@ public sealed partial class FpollExecute
                 }
                 else
                 {
-                    Valtp = POLLCOVALCHAINE(LigProxyMode);
+                    Valtp = TN(LigProxyMode);
                     if (Valtp is < 1 or > 2)
                     {
                         ProxyMode = 1;

@@ -618,8 +618,7 @@ namespace FpollExecute.Units
 				{
 					if (Fsock.Poll(timeoutms * 1000, SelectMode.SelectRead))
 					{
-						Fsock.IOControl(1074030207, null, FbufferFiOnRead);
-						count = (int)BitConverter.ToUInt32(FbufferFiOnRead, 0);
+						count = Fsock.Available;
 						if (count > 0)
 						{
 							if (count > 1100)

@@ -1107,8 +1107,8 @@ namespace FpollExecute.Units
                                         AFFCOMPTEUR("#", totq, totq);
                                         // With a single frame, the final write carries the state
                                         // plus 0x80. A POLLINFO.DHA file first updates the date
-                                        // and time from the received data and is kept; any other
-                                        // file received this way is deleted after the write.
+                                        // and time from the received data, and is deleted after
+                                        // the write.
                                         if (vr == 1)
                                         {
                                             // il a déjà eu droit à la première trame en attente, 
@@ -1124,7 +1124,7 @@ namespace FpollExecute.Units
                                                 nredem = 10;
                                             }
                                             // changer aussi là
-                                            if (POLLUPCASESTR(nomficA) != "POLLINFO.DHA")
+                                            if (POLLUPCASESTR(nomficA) == "POLLINFO.DHA")
                                                 POLLCOEFFACEFIC(nomrepB + "\\" + nomficB);
                                         }
                                         else

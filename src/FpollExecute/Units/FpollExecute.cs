@@ -179,7 +179,7 @@ namespace FpollExecute.Units
 			FondBackColor = Color.Empty;
 			BoutonsBackColor = Color.Empty;
 			InputBackColor = Color.Empty;
-			INITIALISATION();
+			INITUNIT();
 		}
 
 		/* return the corresponding current color for backcolor input parmeter
