@@ -52,6 +52,19 @@ namespace FPrin
 			public string PosXAnnexe;
 		};
 		
+		// Demande d'arrêt des transmissions en cours (BtnArretPollcom, TimerToucheStop)
+		internal bool VG_FStop;
+		// Lancement pas encore fait (TimerLance)
+		internal bool VG_FInit;
+		// Propriétés modifiées, à sauver par ECRITINI
+		internal bool VG_FModifProp;
+		// Avis "Version sans licence" pas encore affiché
+		internal bool VG_FPremRemoAffiche;
+		// Haut des boutons du menu, sous le titre
+		internal int VG_FMenuTop;
+		// Noms d'options (majuscules) qui valent Retour (MENUOPTIONESCAPE)
+		internal string[] VG_FTabNomObjetEscape;
+		
 		
 		/******************************************************/
 		/// <summary>

@@ -1,6 +1,7 @@
 using System.IO;
 using Borland.Delphi;
 using Borland.Delphi.Units;
+using bv = FPrin.Formprin.TPositionChamp;
 
 namespace FPrin
 {

@@ -14,7 +14,7 @@ namespace FPrin.Units
     /// FpollPrincipal. Every member is static, so all forms see one shared set of field values and
     /// one set of progress controls.
     /// </summary>
-    public sealed class FPrin
+    public sealed partial class FPrin
     {
         /// <summary>
         /// These controls are handed to the transfer routine to show progress. They may stay null;

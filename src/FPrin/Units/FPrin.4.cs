@@ -618,7 +618,7 @@ chform=fgeneral.Units.fgeneral.FORMATDATEHEURE('X',"SAMJhms");/*date, heures min
 if(Borland.Delphi.Units.System.ComparisonString(FDeclar.Units.FDeclar.VG_GDateheure,chform)==0)
 {
 	/*memehms incremente lincrement*/
-	FDeclar.Units.FDeclar.VG_GDateheureincrement=FDeclar.Units.FDeclar.VG_GDateheureincrement+1;
+	FDeclar.Units.FDeclar.VG_GDateheureincrement=(byte)(FDeclar.Units.FDeclar.VG_GDateheureincrement+1);
 	if(FDeclar.Units.FDeclar.VG_GDateheureincrement>9)FDeclar.Units.FDeclar.VG_GDateheureincrement=1;
 	chincrement=Convert.ToString(FDeclar.Units.FDeclar.VG_GDateheureincrement);
 }

@@ -6,6 +6,97 @@ namespace FPrin.Units
 	public sealed partial class FPrin
 	{
 		/// <summary>
+		/// Construit au lancement les tables de règles des menus 1 à 5 (les champs communs n'en ont
+		/// pas) : un champ en Zone Primaire (RegleMode 2) prend le numéro de zone en Parametres ;
+		/// un champ en Zone Secondaire (3) ou en Mémorisation (4) se rattache au champ primaire
+		/// dont la zone relève de la même règle, et ce primaire décrit dans RegleCabChamp&lt;n&gt;
+		/// la zone (ou la règle mémorisée) qui remplira le champ n.
+		/// </summary>
+		internal static void REGLECABGENERE()
+		{
+			int Err = 0;
+			Array.Clear(FDeclar.Units.FDeclar.VG_GTabRegleCabInfosMenu0, 0, 5);
+			for (int N = 1; N <= 5; N++)
+			{
+				FDeclar.TRegleCabInfos[] Tab = new FDeclar.TRegleCabInfos[5];
+				int[] Mode = new int[5];
+				int[] Regle = new int[5];
+				string[] Zone = new string[5];
+				for (int K = 1; K <= 5; K++)
+				{
+					string P = "Prop_Champ" + K.ToString() + "Menu" + N.ToString();
+					Tab[K - 1].Valeur = "";
+					Tab[K - 1].Parametres = "";
+					Mode[K - 1] = 1;
+					if (Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEINTEGER(P + "_Type", ref Err) < 3)
+					{
+						Mode[K - 1] = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEINTEGER(P + "_RegleMode", ref Err);
+					}
+					if (Mode[K - 1] == 2 || Mode[K - 1] == 3)
+					{
+						Zone[K - 1] = Fproprietes.Units.Fproprietes.OBJET_LITVALEURINDEXINTERNEPROPRIETE(P + "_RegleZone", ref Err);
+						Regle[K - 1] = Borland.Delphi.Units.System.ValLong(Fproprietes.Units.Fproprietes.OBJET_LITVALEURINDEXINTERNEPROPRIETE("Prop_RegleDef" + Zone[K - 1] + "_NomRegle", ref Err), ref Err);
+					}
+					else if (Mode[K - 1] == 4)
+					{
+						Regle[K - 1] = Borland.Delphi.Units.System.ValLong(Fproprietes.Units.Fproprietes.OBJET_LITVALEURINDEXINTERNEPROPRIETE(P + "_RegleMemor", ref Err), ref Err);
+					}
+					if (Mode[K - 1] == 2)
+					{
+						Tab[K - 1].Typechamp = 2;
+						Tab[K - 1].NoChampPrimaire = K;
+						Tab[K - 1].Parametres = Zone[K - 1];
+						Tab[K - 1].TraiteMsg = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETEBOOLEAN("Prop_Regle" + Regle[K - 1].ToString() + "_TraiteMsg", ref Err);
+					}
+				}
+				for (int K = 1; K <= 5; K++)
+				{
+					int Prim = 0;
+					for (int J = 1; J <= 5 && Prim == 0; J++)
+					{
+						if (Mode[K - 1] > 2 && Mode[J - 1] == 2 && Regle[J - 1] == Regle[K - 1] && Regle[K - 1] > 0)
+						{
+							Prim = J;
+						}
+					}
+					if (Prim > 0)
+					{
+						FDeclar.TRegleCabChamp Champ = new FDeclar.TRegleCabChamp();
+						Champ.ChampAffecte = true;
+						Champ.ZoneMemor = Mode[K - 1] == 4;
+						if (Champ.ZoneMemor)
+						{
+							Champ.NomZoneOuRegle = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETESTRING("Prop_Regle" + Regle[K - 1].ToString() + "_NomRegle", ref Err);
+						}
+						else
+						{
+							Champ.NomZoneOuRegle = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETESTRING("Prop_RegleDef" + Zone[K - 1] + "_NomZone", ref Err);
+						}
+						Tab[K - 1].Typechamp = 3;
+						Tab[K - 1].NoChampPrimaire = Prim;
+						Tab[K - 1].TraiteMsg = Tab[Prim - 1].TraiteMsg;
+						switch (K)
+						{
+							case 1: Tab[Prim - 1].RegleCabChamp1 = Champ; break;
+							case 2: Tab[Prim - 1].RegleCabChamp2 = Champ; break;
+							case 3: Tab[Prim - 1].RegleCabChamp3 = Champ; break;
+							case 4: Tab[Prim - 1].RegleCabChamp4 = Champ; break;
+							default: Tab[Prim - 1].RegleCabChamp5 = Champ; break;
+						}
+					}
+				}
+				switch (N)
+				{
+					case 1: Array.Copy(Tab, FDeclar.Units.FDeclar.VG_GTabRegleCabInfosMenu1, 5); break;
+					case 2: Array.Copy(Tab, FDeclar.Units.FDeclar.VG_GTabRegleCabInfosMenu2, 5); break;
+					case 3: Array.Copy(Tab, FDeclar.Units.FDeclar.VG_GTabRegleCabInfosMenu3, 5); break;
+					case 4: Array.Copy(Tab, FDeclar.Units.FDeclar.VG_GTabRegleCabInfosMenu4, 5); break;
+					default: Array.Copy(Tab, FDeclar.Units.FDeclar.VG_GTabRegleCabInfosMenu5, 5); break;
+				}
+			}
+		}
+
+		/// <summary>
 		/// Splits a primary barcode into its secondary fields for one menu. Menu 0 holds 2 fields,
 		/// menus 1-5 hold 5. Only runs when the primary field is type 2, and it works on a copy of
 		/// the menu table, while writes always go to the global menu table.

@@ -39,14 +39,6 @@ namespace FPrin.Units
 		
 		internal static string VG_FMenuListeMajus;
 		
-		internal static Label VG_FPolllabelInfo;
-		
-		internal static Label VG_FPolllabelCompteur;
-		
-		internal static Label VG_FPolllabelEnCours;
-		
-		internal static ProgressBar VG_FPollprogressBarCompteur;
-		
 		internal static byte VG_FMenuEntree;
 		
 		internal static string VG_FSequenceMenu0;
@@ -54,6 +46,83 @@ namespace FPrin.Units
 		static FPrin()
 		{
 			jk();
+		}
+
+		/// <summary>
+		/// Initialisation de l'unité : l'arbre des menus, une entrée "M&lt;code&gt;=Nom=Titre,opt1,...,opt9;"
+		/// par menu ou option (lue par MENUOUOPTION, MENURECHERCHE et MENUAFFICHEOBJET). Le code d'un
+		/// choix est celui de son menu suivi de "." et du numéro du bouton. Les menus de saisie
+		/// (MenuOpt_Menu0, lettres A à G et leurs variantes) ont des codes en 0 qu'aucun bouton
+		/// n'atteint : ils ne s'ouvrent que par leur nom, et le retour ramène au menu général. Leurs
+		/// libellés PROP_ sont posés au lancement (DEFINITIONSLANCEMENT).
+		/// </summary>
+		internal static void jk()
+		{
+			string Lettres = "ABCDEFG";
+			string Liste = "M0=MenuOpt_Gen=STOCK-in PDA,Lancement,Configuration,Fichiers,Outils,A propos,Quitter;"
+				+ "M0.1=MenuOpt_Lancement=Lancement;"
+				+ "M0.2=MenuOpt_Config=Configuration,PROP_Menu1_Libelle,PROP_Menu2_Libelle,PROP_Menu3_Libelle,PROP_Menu4_Libelle,PROP_Menu5_Libelle,Menu Principal,Paramètres,Gestion;";
+			for (int N = 1; N <= 5; N++)
+			{
+				string C = "M0.2." + N.ToString();
+				string M = "MenuOpt_ConfigMenu" + N.ToString();
+				Liste += C + "=" + M + "=PROP_Menu" + N.ToString() + "_Libelle,Définitions,Liste des champs,Séquences,Fichiers,Effacer le fichier;"
+					+ C + ".1=" + M + "_Defs=Définitions;" + C + ".2=" + M + "_Champs=Liste des champs;" + C + ".3=" + M + "_Sequences=Séquences;"
+					+ C + ".4=" + M + "_Fichiers=Fichiers;" + C + ".5=" + M + "_SuppFichier=Effacer le fichier;";
+			}
+			Liste += "M0.2.6=MenuOpt_ConfigMenu0=Menu Principal,Séquences Avant les Menus,Liste des champs,Menu Intermédiaire,Menu Principal;"
+				+ "M0.2.6.1=MenuOpt_ConfigMenu0_Sequences=Séquences Avant les Menus;M0.2.6.2=MenuOpt_ConfigMenu0_Champs=Liste des champs;"
+				+ "M0.2.6.3=MenuOpt_ConfigMenu0_MenuInter=Menu Intermédiaire;M0.2.6.4=MenuOpt_ConfigMenu0_MenuPrin=Menu Principal;"
+				+ "M0.2.7=MenuOpt_ConfigParametres=Paramètres,Définitions de Gestion,Affectation de Touches,Paramètres Signature,Paramétrage Fichiers Libellés,Attributs des Règles,Zones des Règles;"
+				+ "M0.2.7.1=MenuOpt_Divers=Définitions de Gestion;M0.2.7.2=MenuOpt_AttTouches=Affectation de Touches;M0.2.7.3=MenuOpt_ParamSig=Paramètres Signature;"
+				+ "M0.2.7.4=MenuOpt_FichierImportLib=Paramétrage Fichiers Libellés;M0.2.7.5=MenuOpt_ReglesAttributs=Attributs des Règles;M0.2.7.6=MenuOpt_ReglesZones=Zones des Règles;"
+				+ "M0.2.8=MenuOpt_ConfigGestion=Gestion,Exportation,Importation,Configuration par défaut;"
+				+ "M0.2.8.1=MenuOpt_ExporterConfig=Exportation;M0.2.8.2=MenuOpt_ImporterConfig=Importation;M0.2.8.3=MenuOpt_ZeroConfig=Configuration par défaut;"
+				+ "M0.3=MenuOpt_Fichiers=Fichiers,TRANSMETTRE,IMPORTER,Importer Fichiers Libellés,Liste Fichiers Libellés,Supprimer Fichiers Libellés;"
+				+ "M0.3.1=MenuOpt_TransmettreTous=TRANSMETTRE;M0.3.2=MenuOpt_ImporterTous=IMPORTER;M0.3.3=MenuOpt_FichierImporterLib=Importer Fichiers Libellés;"
+				+ "M0.3.4=MenuOpt_FichierImportLibListe=Liste Fichiers Libellés;M0.3.5=MenuOpt_FichierImportLibSupprimer=Supprimer Fichiers Libellés;"
+				+ "M0.4=MenuOpt_Outils=Outils,Communication,Date et heure,Clavier,Thème,Matériel,Test Code à Barres,Test Signature,Licence;"
+				+ "M0.4.1=MenuOpt_Communication=Communication;M0.4.2=MenuOpt_Date=Date et heure;M0.4.3=MenuOpt_Clavier=Clavier;M0.4.4=MenuOpt_Themes=Thème;"
+				+ "M0.4.5=MenuOpt_InfoTerminal=Matériel;M0.4.6=MenuOpt_TestCodeABarres=Test Code à Barres;M0.4.7=MenuOpt_TestSig=Test Signature;M0.4.8=MenuOpt_Licence=Licence;"
+				+ "M0.5=MenuOpt_Apropos=A propos;M0.6=MenuOpt_Sortie=Quitter;";
+			// Menus de saisie : menu 0 et menu 0 avec retour, chacun vers les lettres A à G (F et G :
+			// transmettre ou importer tous, selon Prop_Menu?_Num), puis le menu A seul.
+			string[] Variante = new string[] { "", "_Retour" };
+			for (int V = 0; V <= 1; V++)
+			{
+				string C0 = "0.0" + (V == 0 ? "" : "0");
+				Liste += "M" + C0 + "=MenuOpt_Menu0" + Variante[V] + "=PROP_Menu0_Libelle";
+				for (int L = 0; L < 7; L++)
+				{
+					Liste += ",PROP_Menu" + Lettres[L] + "_Libelle";
+				}
+				Liste += ";";
+				for (int L = 0; L < 7; L++)
+				{
+					Liste += MENULETTREDEF(C0 + "." + (L + 1).ToString(), Lettres[L], Variante[V]);
+				}
+			}
+			Liste += MENULETTREDEF("0.000", 'A', "_Seul") + MENULETTREDEF("0.0000", 'A', "_SeulRetour");
+			VG_FMenuCour = "";
+			VG_FMenuListe = Liste;
+			VG_FMenuListeMajus = fgeneral.Units.fgeneral.MAJUS(Liste);
+		}
+
+		/// <summary>
+		/// Entrée d'un menu lettre et de ses neuf options MenuOpt_Menu&lt;L&gt;_Opt1..9, titres
+		/// PROP_Menu&lt;L&gt;_Libelle et PROP_Menu&lt;L&gt;_Opt1..9.
+		/// </summary>
+		private static string MENULETTREDEF(string Code, char Lettre, string Variante)
+		{
+			string Menu = "MenuOpt_Menu" + Lettre.ToString();
+			string Entree = "M" + Code + "=" + Menu + Variante + "=PROP_Menu" + Lettre.ToString() + "_Libelle";
+			string Options = "";
+			for (int K = 1; K <= 9; K++)
+			{
+				Entree += ",PROP_Menu" + Lettre.ToString() + "_Opt" + K.ToString();
+				Options += "M" + Code + "." + K.ToString() + "=" + Menu + "_Opt" + K.ToString() + "=PROP_Menu" + Lettre.ToString() + "_Opt" + K.ToString() + ";";
+			}
+			return Entree + ";" + Options;
 		}
 
 		/// <summary>

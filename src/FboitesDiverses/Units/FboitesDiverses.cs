@@ -1718,7 +1718,7 @@ namespace FboitesDiverses.Units
 					}
 					VG_GPanelBoutons.panelBoutonslistelabel = new Label[0];
 				}
-				VG_GPanelBoutons.Free();
+				Borland.Delphi.TObjectHelper.Free(VG_GPanelBoutons);
 				if (Parent != null && ParentVisible && bougervisi && Parent is Panel) {
 					Parent.Visible = true;
 				}

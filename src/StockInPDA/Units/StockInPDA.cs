@@ -55,6 +55,15 @@ namespace StockInPDA.Units
         }
 
         /// <summary>
+        /// Point d'entrée du programme.
+        /// </summary>
+        [System.STAThread]
+        public static void Main()
+        {
+            production();
+        }
+
+        /// <summary>
         /// Runs the main form only when no other copy is running. After the form closes, the
         /// asynchronous keyboard handling is stopped.
         /// </summary>
