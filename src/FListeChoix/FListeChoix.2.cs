@@ -277,7 +277,7 @@ namespace FListeChoix
 
 		/// <summary>
 		/// Gives the selected row: its record number in the file, and its ColPosExt field (the
-		/// search field when none is given), unpadded by ColDebourreExt.
+		/// search field when none is given), unpadded by ColDebourreExt and trimmed.
 		/// </summary>
 		internal bool RENVCHOIXLISTVIEW(ListView Xlistview, ref string xselectioncol, ref int xselectionposlig)
 		{
@@ -291,12 +291,14 @@ namespace FListeChoix
 			xselectionposlig = Borland.Delphi.Units.System.ge(Borland.Delphi.Units.System.hd(lig, 1, 8), ref code);
 			if (VG_FFicCol.ColPosExt > 0 && VG_FFicCol.ColLgExt > 0)
 			{
-				xselectioncol = ListeChoix.DEBOURRE(Borland.Delphi.Units.System.hd(lig, VG_FFicCol.ColPosExt + 8, VG_FFicCol.ColLgExt), VG_FFicCol.ColDebourreExt);
+				xselectioncol = Borland.Delphi.Units.System.hd(lig, VG_FFicCol.ColPosExt + 8, VG_FFicCol.ColLgExt);
 			}
 			else
 			{
-				xselectioncol = ListeChoix.DEBOURRE(Borland.Delphi.Units.System.hd(lig, VG_FFicCol.ColPosRech + 8, VG_FFicCol.ColLgRech), VG_FFicCol.ColDebourreExt);
+				xselectioncol = Borland.Delphi.Units.System.hd(lig, VG_FFicCol.ColPosRech + 8, VG_FFicCol.ColLgRech);
 			}
+			// As the list shows it: unpadded, then without spaces.
+			xselectioncol = ListeChoix.SUPUNCAR(' ', ListeChoix.DEBOURRE(xselectioncol, VG_FFicCol.ColDebourreExt), 0);
 			return code == 0;
 		}
 
