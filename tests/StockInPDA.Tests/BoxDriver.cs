@@ -24,6 +24,10 @@ namespace StockInPDA.Tests
             return Shown.LastOrDefault();
         }
 
+        /// <summary>Whether the form's Load has run (Mono's internal Form.IsLoaded).</summary>
+        static bool Loaded(Form f) =>
+            (bool)typeof(Form).GetProperty("IsLoaded", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
+
         public static T Find<T>(string name) where T : Control => (T)Top().Controls.Find(name, true).FirstOrDefault();
 
         public static void Click(string name) => ((IButtonControl)Find<Control>(name)).PerformClick();
@@ -109,7 +113,9 @@ namespace StockInPDA.Tests
                     return;
                 }
                 Form top = Top();
-                if (top == null || top == running) return;
+                // A box still in its Load (one calling DoEvents there lets this timer tick) is not
+                // driven yet: a step run inside that Load would hold it up until the step ends.
+                if (top == null || top == running || !Loaded(top)) return;
                 if (queue.Count > 0)
                 {
                     Action step = queue.Dequeue();
