@@ -77,7 +77,7 @@ namespace StockInPDA.Tests
         /// focus, then the root's _NET_ACTIVE_WINDOW, from which WinForms raises Activated.</summary>
         public static void Activate(Form f)
         {
-            if (Form.ActiveForm == f) return;
+            // Even when WinForms deems it active: a box shown again may have lost the X focus.
             if (X == IntPtr.Zero) X = XOpenDisplay(IntPtr.Zero);
             IntPtr w = f.Handle;
             XSetInputFocus(X, w, 1, IntPtr.Zero);
@@ -97,7 +97,7 @@ namespace StockInPDA.Tests
 
         public static R Run<R>(Func<R> show, params Action[] steps)
         {
-            var queue = new Queue<Action>(steps);
+            var queue = new LinkedList<Action>(steps);
             int idle = 0, ticks = 0;
             bool forced = false;
             Form running = null;
@@ -118,12 +118,15 @@ namespace StockInPDA.Tests
                 if (top == null || top == running || !Loaded(top)) return;
                 if (queue.Count > 0)
                 {
-                    Action step = queue.Dequeue();
+                    Action step = queue.First.Value;
+                    queue.RemoveFirst();
                     running = top;
                     // Run outside the tick, so that a step opening a further box leaves the timer
-                    // free to drive that one.
+                    // free to drive that one; a box closed meanwhile (the program pumps messages
+                    // between two boxes) gives the step back to the next one.
                     top.BeginInvoke((Action)(() =>
                     {
+                        if (Top() != top) { queue.AddFirst(step); running = null; return; }
                         try { Activate(top); step(); }
                         catch (Exception ex) { failure = failure ?? ex; queue.Clear(); }
                         finally { running = null; }

@@ -72,7 +72,7 @@ namespace FPrin.Units
 						{
 							Champ.NomZoneOuRegle = Fproprietes.Units.Fproprietes.OBJET_LITVALEURPROPRIETESTRING("Prop_RegleDef" + Zone[K - 1] + "_NomZone", ref Err);
 						}
-						Tab[K - 1].Typechamp = 3;
+						Tab[K - 1].Typechamp = Mode[K - 1];
 						Tab[K - 1].NoChampPrimaire = Prim;
 						Tab[K - 1].TraiteMsg = Tab[Prim - 1].TraiteMsg;
 						switch (K)
