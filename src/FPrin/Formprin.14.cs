@@ -43,6 +43,12 @@ namespace FPrin
 				FPrin.Units.FPrin.AFFECTATIONSIGNATURE();
 				FPrin.Units.FPrin.AFFECTATIONLASERWEDGE();
 				FPrin.Units.FPrin.TESTEFICHIERSINTERNES();
+				// Table des menus (lettres, fichiers internes) : les options Fichiers s'en servent
+				// dès le menu général, avant tout Lancement.
+				char MenuDemarrage = '0';
+				string SequenceMenu0 = "";
+				int OptionLancement = 0;
+				DEFINITIONSLANCEMENT(ref MenuDemarrage, ref SequenceMenu0, ref OptionLancement);
 				LabelLectureIni.Text = "";
 				PictureBoxLancement.Visible = false;
 				Panneaumenu.Visible = true;
@@ -105,7 +111,7 @@ namespace FPrin
 			do
 			{
 				TypeCab = '\0';
-				CabLu = FboitesSaisiesCabQte.Units.FboitesSaisiesCabQte.BOITESAISIECABSIMPLEPROMPTTYPE(this, 0, "Test Code à Barres", "Lisez un code", "", "", "", "", "", 0, 0, 0, 1, ref TypeCab);
+				CabLu = FboitesSaisiesCabQte.Units.FboitesSaisiesCabQte.BOITESAISIECABSIMPLEPROMPTTYPE(this, 0, "Test Code à Barres", "Lisez un code", "", "", "", "", "", 0, 0, 1, 1, ref TypeCab);
 				if (CabLu != "\0")
 				{
 					FboitesDiverses.Units.FboitesDiverses.BOITESIMPLE(this, 0, "Test Code à Barres", CabLu + "\n\nType : " + TypeCab.ToString(), "", 0, 0);

@@ -103,11 +103,11 @@ namespace FPrin {
         telFile = FDeclar.Units.FDeclar.VG_GRepDat + "\\" + FDeclar.Units.FDeclar.VG_GNomFicTel;
         fgeneral.Units.fgeneral.EFFACEFIC(telFile);
         // On the handheld the import directory is prefixed with the "D:" drive for the transfer
-        // tool. On other platforms the configured path is used as is.
+        // tool. On other platforms the configured path is given in the script's folder form.
         if (fgeneral.Units.fgeneral.TPPDA()) {
           importDir = "D:" + FDeclar.Units.FDeclar.VG_GRepImport;
         } else {
-          importDir = FDeclar.Units.FDeclar.VG_GRepImport;
+          importDir = FPrin.Units.FPrin.REPLOCALSCRIPT(FDeclar.Units.FDeclar.VG_GRepImport);
         }
 
         yesToAll = false;

@@ -95,6 +95,14 @@ namespace StockInPDA.Tests
         [DllImport("libX11")] static extern int XSetInputFocus(IntPtr d, IntPtr w, int revert, IntPtr time);
         [DllImport("libX11")] static extern int XFlush(IntPtr d);
 
+        /// <summary>The main window's statics as a new process of the program has them: root menu,
+        /// menu table not yet filled.</summary>
+        public static void NewStart()
+        {
+            FPrin.Units.FPrin.VG_FMenuCour = "";
+            FDeclar.Units.FDeclar.VG_GTabInfoMenu = new FDeclar.TInfoMenu[6];
+        }
+
         public static R Run<R>(Func<R> show, params Action[] steps)
         {
             var queue = new LinkedList<Action>(steps);

@@ -21,6 +21,7 @@ namespace StockInPDA.Tests
             // Menu 1 alone: Article (text, barcode in wedge mode, key looked up in import file 1,
             // refused with its message when unknown), Quantite (number), Emplacement (text), then
             // record. Written by the program's own writer.
+            NewStart();
             FDeclar.Units.FDeclar.INITDECLAR();
             Rep = FDeclar.Units.FDeclar.VG_GRepProg.Replace('\\', Path.DirectorySeparatorChar);
             Effacer();
@@ -46,8 +47,6 @@ namespace StockInPDA.Tests
         public void Dispose()
         {
             Effacer();
-            // The menu left on screen stays in a static; a new start of the program finds none.
-            FPrin.Units.FPrin.VG_FMenuCour = "";
         }
 
         static string Textes() => string.Join("|", Descendants(Top()).OfType<Label>().Where(l => l.Visible).Select(l => l.Text));

@@ -17,6 +17,7 @@ namespace StockInPDA.Tests
 
         public MainTests()
         {
+            NewStart();
             // A settings file that renames menu 1, written by the program's own writer.
             FDeclar.Units.FDeclar.INITDECLAR();
             Ini = FDeclar.Units.FDeclar.VG_GRepProg + "\\" + FDeclar.Units.FDeclar.VG_GNomFicIni;

@@ -60,7 +60,7 @@ namespace StockInPDA.Tests
             }
         }
 
-        sealed class Serveur : IDisposable
+        internal sealed class Serveur : IDisposable
         {
             readonly Process p;
             public readonly int Port = PortLibre();

@@ -434,6 +434,15 @@ namespace FPrin.Units
         }
 
         /// <summary>
+        /// Returns a local folder in the form a Pollcom script line accepts ("C:\..." or "\\...").
+        /// Off Windows the host folder "/tmp/x" becomes "\\tmp\x", which MONO_IOMAP maps back.
+        /// </summary>
+        internal static String REPLOCALSCRIPT(String Rep)
+        {
+            return Rep.StartsWith("/") ? "\\" + Rep.Replace('/', '\\') : Rep;
+        }
+
+        /// <summary>
         /// Writes the parameter file used by LANCERPOLLCOM. It must run before the launch, because
         /// the launch reads this file back. The returned text is empty on success and holds a
         /// French message on failure.
@@ -573,7 +582,7 @@ namespace FPrin.Units
                         if (fgeneral.Units.fgeneral.TPPDA() == ok)
                             RepFicDat = "D:" + FDeclar.Units.FDeclar.VG_GRepDat;
                         else
-                            RepFicDat = FDeclar.Units.FDeclar.VG_GRepDat;
+                            RepFicDat = REPLOCALSCRIPT(FDeclar.Units.FDeclar.VG_GRepDat);
                         NomFicTel = FDeclar.Units.FDeclar.VG_GRepDat + "\\" + FDeclar.Units.FDeclar.VG_GNomFicTel;
                         // The step file is rebuilt from scratch on each call, so lines from an
                         // earlier transfer never remain.
@@ -851,7 +860,7 @@ namespace FPrin.Units
                     if (fgeneral.Units.fgeneral.TPPDA() == ok)
                         RepFicDat = "D:" + FDeclar.Units.FDeclar.VG_GRepDat;
                     else
-                        RepFicDat = FDeclar.Units.FDeclar.VG_GRepDat;
+                        RepFicDat = REPLOCALSCRIPT(FDeclar.Units.FDeclar.VG_GRepDat);
                     NomFicTel = FDeclar.Units.FDeclar.VG_GRepDat + "\\" + FDeclar.Units.FDeclar.VG_GNomFicTel;
                     fgeneral.Units.fgeneral.EFFACEFIC(NomFicTel);
                     EcritureFic = true;

@@ -70,7 +70,7 @@ namespace FPrin.Units
 					RepProg="D:"+VG_GRepDat;
 				}
 				else {
-					RepProg=VG_GRepDat;
+					RepProg=REPLOCALSCRIPT(VG_GRepDat);
 				}
 				NomFic=VG_GRepDat+"\\"+VG_GNomFicTel;
 				EFFACEFIC(NomFic);
@@ -192,7 +192,7 @@ namespace FPrin.Units
 						RepProg="D:"+VG_GRepDat;
 					}
 					else {
-						RepProg=VG_GRepDat;
+						RepProg=REPLOCALSCRIPT(VG_GRepDat);
 					}
 					NomFic=VG_GRepDat+"\\"+VG_GNomFicTel;
 					EFFACEFIC(NomFic);
@@ -352,7 +352,7 @@ namespace FPrin.Units
 						RepProg="D:"+VG_GRepProg;
 					}
 					else {
-						RepProg=VG_GRepProg;
+						RepProg=REPLOCALSCRIPT(VG_GRepProg);
 					}
 					NomFic=VG_GRepDat+"\\"+VG_GNomFicTel;
 					EFFACEFIC(NomFic);
