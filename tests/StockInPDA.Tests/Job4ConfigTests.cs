@@ -1,0 +1,117 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using D = FDeclar.Units.FDeclar;
+using P = Fproprietes.Units.Fproprietes;
+using static StockInPDA.Tests.BoxDriver;
+using static StockInPDA.Tests.BoxSuite;
+
+namespace StockInPDA.Tests
+{
+    /// <summary>Job 4 of issue 8: the configuration is exported to the transfer server, a
+    /// configuration chosen in the server's list is imported, becomes the .Ini and is loaded, and
+    /// the zero brings the defaults back; run from the main window as the program starts it,
+    /// against the PollcomServer stand-in.</summary>
+    [Collection("Gui")]
+    public class Job4ConfigTests : IDisposable
+    {
+        readonly string tmp = Path.Combine(Path.GetTempPath(), "job4-" + Guid.NewGuid().ToString("N"));
+        readonly string Ini, Par, Config;
+        readonly int Port;
+        readonly Process Serveur;
+
+        static string Fic(string nom) => (D.VG_GRepProg + "\\" + nom).Replace('\\', Path.DirectorySeparatorChar);
+
+        public Job4ConfigTests()
+        {
+            D.INITDECLAR();
+            Ini = Fic(D.VG_GNomFicIni);
+            Par = Fic(D.VG_GNomFicPar);
+            // The default remote folder C:\Portable\Config is <server folder>/Portable/Config; it
+            // holds Depot.Cfg, which renames menu 1.
+            Config = Path.Combine(tmp, "Portable", "Config");
+            Directory.CreateDirectory(Config);
+            using (var f = new FPrin.Formprin()) f.PROPRIETESINIT();
+            P.OBJET_ECRITVALEURPROPRIETE("Prop_Menu1_Libelle", "Reception");
+            Assert.True(P.OBJET_ECRITINI(Path.Combine(Config, "Depot.Cfg"), "StockInPDA 03/03/2017 V1.08"));
+            using (var f = new FPrin.Formprin()) f.PROPRIETESINIT();
+            Assert.True(P.OBJET_ECRITINI(Ini, "StockInPDA 03/03/2017 V1.08"));
+
+            // The server on a free loopback port, and the parameter file pointing at it.
+            for (var r = new Random(); ; )
+            {
+                Port = r.Next(20000, 30000);
+                try { var l = new TcpListener(IPAddress.Loopback, Port); l.Start(); l.Stop(); break; }
+                catch (SocketException) { }
+            }
+            string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Job4ConfigTests).Assembly.CodeBase).LocalPath), "PollcomServer.exe");
+            Serveur = new Process { StartInfo = new ProcessStartInfo("mono", $"\"{exe}\" {Port} \"{tmp}\"") { UseShellExecute = false, RedirectStandardOutput = true } };
+            var pret = new ManualResetEvent(false);
+            Serveur.OutputDataReceived += (o, e) => { if (e.Data != null) pret.Set(); };
+            Serveur.Start();
+            Serveur.BeginOutputReadLine();
+            Assert.True(pret.WaitOne(15000), "PollcomServer did not start");
+            Assert.Equal(0, FpollPrincipal.Units.FpollPrincipal.POLLCO_FICPARAM(true, Par, 1, 251, "Anonyme", 2, "127.0.0.1", Port));
+        }
+
+        public void Dispose()
+        {
+            try { Serveur.Kill(); Serveur.WaitForExit(5000); } catch (InvalidOperationException) { }
+            Serveur.Dispose();
+            File.Delete(Ini);
+            File.Delete(Par);
+            try { Directory.Delete(tmp, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void ExportReachesTheServerAnImportedCfgIsLoadedAndZeroBringsTheDefaultsBack()
+        {
+            var f = Start();
+            try
+            {
+                Keys("2");
+                Keys("8");
+                byte[] ini = File.ReadAllBytes(Ini);
+                // Exportation: the server's list, "Nouveau Nom", the name Site1.
+                Suite(() => Keys("1"),
+                    (Boite("Configurations existantes"), () => Pick(0)),
+                    (Boite("Exportation"), () => { Find<TextBox>("TextBox2texte").Text = "Site1"; Click("Btn2Ok"); }),
+                    (Boite("Information"), () => Click("Btn1Ok")));
+                Assert.Equal(ini, File.ReadAllBytes(Path.Combine(Config, "Site1.Cfg")));
+
+                // Importation: Depot in the server's list, applied over the present .Ini.
+                string[] liste = null;
+                Suite(() => Keys("2"),
+                    (Boite("Configurations disponibles"), () =>
+                    {
+                        liste = Find<ListView>("ListView6").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                        Pick(Array.IndexOf(liste, "Depot"));
+                    }),
+                    (Boite("Confirmation"), () => Click("Btn1Ok")),
+                    (Boite("Information"), () => Click("Btn1Ok")));
+                int err = 0;
+                string libelle = P.OBJET_LITVALEURPROPRIETESTRING("Prop_Menu1_Libelle", ref err);
+                Assert.Equal(new[] { "Depot", "Site1" }, liste.OrderBy(n => n));
+                Assert.Equal("Reception", libelle);
+                Assert.Contains("Prop_Menu1_Libelle=Reception", File.ReadAllLines(Ini));
+                Assert.False(File.Exists(Fic("Depot.Cfg")));
+
+                // Configuration par défaut: confirmed twice, the .Ini goes and the defaults are back.
+                Suite(() => Keys("3"),
+                    (Boite("Configuration par défaut", "Confirmer"), () => Click("Btn1Ok")),
+                    (Boite("Configuration par défaut", "nouveau"), () => Click("Btn1Ok")),
+                    (Boite("Information"), () => Click("Btn1Ok")));
+                libelle = P.OBJET_LITVALEURPROPRIETESTRING("Prop_Menu1_Libelle", ref err);
+                Assert.False(File.Exists(Ini));
+                Assert.Equal("Menu1", libelle);
+            }
+            finally { f.Close(); }
+        }
+    }
+}
