@@ -91,7 +91,7 @@ namespace StockInPDA.Tests
             string code = null, materiel = null;
             // Each closed as by its close box.
             Menu("3", () => { Keys("a"); code = Find<Label>("LabelCode").Text; ((FTouches.FormTouches)Top()).DIALOGFERME((char)27); });
-            Menu("5", () => { materiel = Find<TextBox>("TextBox4texte").Text; ((FboitesDiverses.FormBoitesDiverses)Top()).DIALOGFERME((char)27); });
+            Menu("4", () => { materiel = Find<TextBox>("TextBox4texte").Text; ((FboitesDiverses.FormBoitesDiverses)Top()).DIALOGFERME((char)27); });
             Assert.Equal("Code Touche = 65", code);
             Assert.Contains("TP=0=Device Non WinCE", materiel);
         }
@@ -106,8 +106,9 @@ namespace StockInPDA.Tests
             int err = 0;
             try
             {
-                Start("4");
-                Menu("4", () => { Keys("{DOWN}"); choisi = Find<ComboBox>("ComboBoxTheme").Text; ((FCouleurs.FormCouleurs)Top()).DIALOGFERME((char)27); });
+                // A settings dialog: under Configuration, Paramètres (saved on leaving Configuration).
+                Start("2", "7");
+                Menu("7", () => { Keys("{DOWN}"); choisi = Find<ComboBox>("ComboBoxTheme").Text; ((FCouleurs.FormCouleurs)Top()).DIALOGFERME((char)27); });
                 fond = f.Panneaumenu.BackColor;
                 prop = P.OBJET_LITVALEURPROPRIETESTRING("Prop_ThemeCourant", ref err);
             }
@@ -122,7 +123,7 @@ namespace StockInPDA.Tests
         {
             Start("4");
             string info = null, titre = null;
-            Menu("7", () =>
+            Menu("6", () =>
             {
                 info = Find<Label>("Labelinfo").Text;
                 var p = Find<Control>("PictureBoxSignature").PointToScreen(new System.Drawing.Point(10, 10));
@@ -158,7 +159,7 @@ namespace StockInPDA.Tests
             };
             try
             {
-                Menu("6",
+                Menu("5",
                     () => Keys("3760123456789"),
                     () => Click("BtnOk"),
                     () => { lu = Find<Label>("Label1Info").Text; Click("Btn1Ok"); },
@@ -177,7 +178,7 @@ namespace StockInPDA.Tests
         {
             Start("4");
             string licence = null;
-            Menu("8", () => { licence = Find<Label>("Label1Info").Text; Click("Btn1Ok"); });
+            Menu("7", () => { licence = Find<Label>("Label1Info").Text; Click("Btn1Ok"); });
             // No licence box and no key: the desktop branch only reports the licence active.
             Assert.Equal("Emulation PC\n\nLicence active", licence);
         }

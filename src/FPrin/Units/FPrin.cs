@@ -73,17 +73,17 @@ namespace FPrin.Units
 			Liste += "M0.2.6=MenuOpt_ConfigMenu0=Menu Principal,Séquences Avant les Menus,Liste des champs,Menu Intermédiaire,Menu Principal;"
 				+ "M0.2.6.1=MenuOpt_ConfigMenu0_Sequences=Séquences Avant les Menus;M0.2.6.2=MenuOpt_ConfigMenu0_Champs=Liste des champs;"
 				+ "M0.2.6.3=MenuOpt_ConfigMenu0_MenuInter=Menu Intermédiaire;M0.2.6.4=MenuOpt_ConfigMenu0_MenuPrin=Menu Principal;"
-				+ "M0.2.7=MenuOpt_ConfigParametres=Paramètres,Définitions de Gestion,Affectation de Touches,Paramètres Signature,Paramétrage Fichiers Libellés,Attributs des Règles,Zones des Règles;"
+				+ "M0.2.7=MenuOpt_ConfigParametres=Paramètres,Définitions de Gestion,Affectation de Touches,Paramètres Signature,Paramétrage Fichiers Libellés,Attributs des Règles,Zones des Règles,Thème;"
 				+ "M0.2.7.1=MenuOpt_Divers=Définitions de Gestion;M0.2.7.2=MenuOpt_AttTouches=Affectation de Touches;M0.2.7.3=MenuOpt_ParamSig=Paramètres Signature;"
-				+ "M0.2.7.4=MenuOpt_FichierImportLib=Paramétrage Fichiers Libellés;M0.2.7.5=MenuOpt_ReglesAttributs=Attributs des Règles;M0.2.7.6=MenuOpt_ReglesZones=Zones des Règles;"
+				+ "M0.2.7.4=MenuOpt_FichierImportLib=Paramétrage Fichiers Libellés;M0.2.7.5=MenuOpt_ReglesAttributs=Attributs des Règles;M0.2.7.6=MenuOpt_ReglesZones=Zones des Règles;M0.2.7.7=MenuOpt_Themes=Thème;"
 				+ "M0.2.8=MenuOpt_ConfigGestion=Gestion,Exportation,Importation,Configuration par défaut;"
 				+ "M0.2.8.1=MenuOpt_ExporterConfig=Exportation;M0.2.8.2=MenuOpt_ImporterConfig=Importation;M0.2.8.3=MenuOpt_ZeroConfig=Configuration par défaut;"
 				+ "M0.3=MenuOpt_Fichiers=Fichiers,TRANSMETTRE,IMPORTER,Importer Fichiers Libellés,Liste Fichiers Libellés,Supprimer Fichiers Libellés;"
 				+ "M0.3.1=MenuOpt_TransmettreTous=TRANSMETTRE;M0.3.2=MenuOpt_ImporterTous=IMPORTER;M0.3.3=MenuOpt_FichierImporterLib=Importer Fichiers Libellés;"
 				+ "M0.3.4=MenuOpt_FichierImportLibListe=Liste Fichiers Libellés;M0.3.5=MenuOpt_FichierImportLibSupprimer=Supprimer Fichiers Libellés;"
-				+ "M0.4=MenuOpt_Outils=Outils,Communication,Date et heure,Clavier,Thème,Matériel,Test Code à Barres,Test Signature,Licence;"
-				+ "M0.4.1=MenuOpt_Communication=Communication;M0.4.2=MenuOpt_Date=Date et heure;M0.4.3=MenuOpt_Clavier=Clavier;M0.4.4=MenuOpt_Themes=Thème;"
-				+ "M0.4.5=MenuOpt_InfoTerminal=Matériel;M0.4.6=MenuOpt_TestCodeABarres=Test Code à Barres;M0.4.7=MenuOpt_TestSig=Test Signature;M0.4.8=MenuOpt_Licence=Licence;"
+				+ "M0.4=MenuOpt_Outils=Outils,Communication,Date et heure,Clavier,Matériel,Test Code à Barres,Test Signature,Licence;"
+				+ "M0.4.1=MenuOpt_Communication=Communication;M0.4.2=MenuOpt_Date=Date et heure;M0.4.3=MenuOpt_Clavier=Clavier;"
+				+ "M0.4.4=MenuOpt_InfoTerminal=Matériel;M0.4.5=MenuOpt_TestCodeABarres=Test Code à Barres;M0.4.6=MenuOpt_TestSig=Test Signature;M0.4.7=MenuOpt_Licence=Licence;"
 				+ "M0.5=MenuOpt_Apropos=A propos;M0.6=MenuOpt_Sortie=Quitter;";
 			// Menus de saisie : menu 0 et menu 0 avec retour, chacun vers les lettres A à G (F et G :
 			// transmettre ou importer tous, selon Prop_Menu?_Num), puis le menu A seul.
