@@ -8,7 +8,7 @@ using System.Text;
 
 namespace Borland.Delphi.Units
 {
-	public static partial class System
+	public static class System
 	{
 		/// <summary>Exception object of the handler being run (set by the callers' except blocks).</summary>
 		public static object fx;
@@ -75,6 +75,9 @@ namespace Borland.Delphi.Units
 		public static string Chr(char C) => C.ToString();
 		public static char UpCase(char C) => (C >= 'a' && C <= 'z') ? (char)(C - 32) : C;
 		public static string IntToStr(long Value) => Value.ToString(CultureInfo.InvariantCulture);
+		/// <summary>A character as its callers use it (Pos(IntToStr(MenuNum), "12345")): the
+		/// character itself, not its code ('1' gives "1", not "49").</summary>
+		public static string IntToStr(char C) => C.ToString();
 		public static string gj(long Value) => IntToStr(Value);
 
 		// Numbers.
