@@ -1,10 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using D = FDeclar.Units.FDeclar;
@@ -23,8 +19,7 @@ namespace StockInPDA.Tests
     {
         readonly string tmp = Path.Combine(Path.GetTempPath(), "job4-" + Guid.NewGuid().ToString("N"));
         readonly string Ini, Par, Config;
-        readonly int Port;
-        readonly Process Serveur;
+        readonly PollTests.Serveur Serveur;
 
         static string Fic(string nom) => (D.VG_GRepProg + "\\" + nom).Replace('\\', Path.DirectorySeparatorChar);
 
@@ -44,25 +39,12 @@ namespace StockInPDA.Tests
             Assert.True(P.OBJET_ECRITINI(Ini, "StockInPDA 03/03/2017 V1.08"));
 
             // The server on a free loopback port, and the parameter file pointing at it.
-            for (var r = new Random(); ; )
-            {
-                Port = r.Next(20000, 30000);
-                try { var l = new TcpListener(IPAddress.Loopback, Port); l.Start(); l.Stop(); break; }
-                catch (SocketException) { }
-            }
-            string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Job4ConfigTests).Assembly.CodeBase).LocalPath), "PollcomServer.exe");
-            Serveur = new Process { StartInfo = new ProcessStartInfo("mono", $"\"{exe}\" {Port} \"{tmp}\"") { UseShellExecute = false, RedirectStandardOutput = true } };
-            var pret = new ManualResetEvent(false);
-            Serveur.OutputDataReceived += (o, e) => { if (e.Data != null) pret.Set(); };
-            Serveur.Start();
-            Serveur.BeginOutputReadLine();
-            Assert.True(pret.WaitOne(15000), "PollcomServer did not start");
-            Assert.Equal(0, FpollPrincipal.Units.FpollPrincipal.POLLCO_FICPARAM(true, Par, 1, 251, "Anonyme", 2, "127.0.0.1", Port));
+            Serveur = new PollTests.Serveur(tmp);
+            Assert.Equal(0, FpollPrincipal.Units.FpollPrincipal.POLLCO_FICPARAM(true, Par, 1, 251, "Anonyme", 2, "127.0.0.1", Serveur.Port));
         }
 
         public void Dispose()
         {
-            try { Serveur.Kill(); Serveur.WaitForExit(5000); } catch (InvalidOperationException) { }
             Serveur.Dispose();
             File.Delete(Ini);
             File.Delete(Par);
