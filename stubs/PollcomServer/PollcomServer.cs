@@ -243,7 +243,10 @@ namespace PollcomServer
 					r = 2;
 					return null;
 				}
+				/* comme un repertoire Windows, la liste d'un repertoire existant commence par "." et ".." */
 				StringBuilder liste = new StringBuilder();
+				liste.Append("D,0," + rep.LastWriteTime.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture) + "$.\r\n");
+				liste.Append("D,0," + (rep.Parent ?? rep).LastWriteTime.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture) + "$..\r\n");
 				foreach (DirectoryInfo sr in rep.GetDirectories())
 					liste.Append("D,0," + sr.LastWriteTime.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture) + "$" + sr.Name + "\r\n");
 				foreach (FileInfo f in rep.GetFiles())

@@ -10,10 +10,10 @@ using static StockInPDA.Tests.BoxSuite;
 
 namespace StockInPDA.Tests
 {
-    /// <summary>Job 4 of issue 8: the configuration is exported to the transfer server, a
-    /// configuration chosen in the server's list is imported, becomes the .Ini and is loaded, and
-    /// the zero brings the defaults back; run from the main window as the program starts it,
-    /// against the PollcomServer stand-in.</summary>
+    /// <summary>Job 4 of issue 8: the configuration is exported to a transfer server that has no
+    /// configuration folder yet (issue 11), the zero brings the defaults back, and the exported
+    /// configuration, chosen in the server's list, is imported, becomes the .Ini and is loaded; run
+    /// from the main window as the program starts it, against the PollcomServer stand-in.</summary>
     [Collection("Gui")]
     public class Job4ConfigTests : IDisposable
     {
@@ -28,14 +28,11 @@ namespace StockInPDA.Tests
             D.INITDECLAR();
             Ini = Fic(D.VG_GNomFicIni);
             Par = Fic(D.VG_GNomFicPar);
-            // The default remote folder C:\Portable\Config is <server folder>/Portable/Config; it
-            // holds Depot.Cfg, which renames menu 1.
+            // The default remote folder C:\Portable\Config is <server folder>/Portable/Config, not
+            // there yet; the .Ini renames menu 1.
             Config = Path.Combine(tmp, "Portable", "Config");
-            Directory.CreateDirectory(Config);
             using (var f = new FPrin.Formprin()) f.PROPRIETESINIT();
             P.OBJET_ECRITVALEURPROPRIETE("Prop_Menu1_Libelle", "Reception");
-            Assert.True(P.OBJET_ECRITINI(Path.Combine(Config, "Depot.Cfg"), "StockInPDA 03/03/2017 V1.08"));
-            using (var f = new FPrin.Formprin()) f.PROPRIETESINIT();
             Assert.True(P.OBJET_ECRITINI(Ini, "StockInPDA 03/03/2017 V1.08"));
 
             // The server on a free loopback port, and the parameter file pointing at it.
@@ -52,7 +49,7 @@ namespace StockInPDA.Tests
         }
 
         [Fact]
-        public void ExportReachesTheServerAnImportedCfgIsLoadedAndZeroBringsTheDefaultsBack()
+        public void ExportToAnEmptyServerZeroBringsTheDefaultsBackAndTheImportLoadsTheExport()
         {
             var f = Start();
             try
@@ -60,38 +57,35 @@ namespace StockInPDA.Tests
                 Keys("2");
                 Keys("8");
                 byte[] ini = File.ReadAllBytes(Ini);
-                // Exportation: the server's list, "Nouveau Nom", the name Site1.
+                // Exportation: the folder is made, its list holds no configuration, so the name
+                // Site1 is asked at once.
                 Suite(() => Keys("1"),
-                    (Boite("Configurations existantes"), () => Pick(0)),
                     (Boite("Exportation"), () => { Find<TextBox>("TextBox2texte").Text = "Site1"; Click("Btn2Ok"); }),
                     (Boite("Information"), () => Click("Btn1Ok")));
                 Assert.Equal(ini, File.ReadAllBytes(Path.Combine(Config, "Site1.Cfg")));
 
-                // Importation: Depot in the server's list, applied over the present .Ini.
+                // Configuration par défaut: confirmed twice, the .Ini goes and the defaults are back.
+                int err = 0;
+                Suite(() => Keys("3"),
+                    (Boite("Configuration par défaut", "Confirmer"), () => Click("Btn1Ok")),
+                    (Boite("Configuration par défaut", "nouveau"), () => Click("Btn1Ok")),
+                    (Boite("Information"), () => Click("Btn1Ok")));
+                Assert.False(File.Exists(Ini));
+                Assert.Equal("Menu1", P.OBJET_LITVALEURPROPRIETESTRING("Prop_Menu1_Libelle", ref err));
+
+                // Importation: Site1, the only name in the server's list, becomes the .Ini.
                 string[] liste = null;
                 Suite(() => Keys("2"),
                     (Boite("Configurations disponibles"), () =>
                     {
                         liste = Find<ListView>("ListView6").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-                        Pick(Array.IndexOf(liste, "Depot"));
+                        Pick(0);
                     }),
-                    (Boite("Confirmation"), () => Click("Btn1Ok")),
                     (Boite("Information"), () => Click("Btn1Ok")));
-                int err = 0;
-                string libelle = P.OBJET_LITVALEURPROPRIETESTRING("Prop_Menu1_Libelle", ref err);
-                Assert.Equal(new[] { "Depot", "Site1" }, liste.OrderBy(n => n));
-                Assert.Equal("Reception", libelle);
-                Assert.Contains("Prop_Menu1_Libelle=Reception", File.ReadAllLines(Ini));
-                Assert.False(File.Exists(Fic("Depot.Cfg")));
-
-                // Configuration par défaut: confirmed twice, the .Ini goes and the defaults are back.
-                Suite(() => Keys("3"),
-                    (Boite("Configuration par défaut", "Confirmer"), () => Click("Btn1Ok")),
-                    (Boite("Configuration par défaut", "nouveau"), () => Click("Btn1Ok")),
-                    (Boite("Information"), () => Click("Btn1Ok")));
-                libelle = P.OBJET_LITVALEURPROPRIETESTRING("Prop_Menu1_Libelle", ref err);
-                Assert.False(File.Exists(Ini));
-                Assert.Equal("Menu1", libelle);
+                Assert.Equal(new[] { "Site1" }, liste);
+                Assert.Equal("Reception", P.OBJET_LITVALEURPROPRIETESTRING("Prop_Menu1_Libelle", ref err));
+                Assert.Equal(ini, File.ReadAllBytes(Ini));
+                Assert.False(File.Exists(Fic("Site1.Cfg")));
             }
             finally { f.Close(); }
         }
