@@ -77,6 +77,7 @@ namespace StockInPDA.Tests
         /// focus, then the root's _NET_ACTIVE_WINDOW, from which WinForms raises Activated.</summary>
         public static void Activate(Form f)
         {
+            InputMethod();
             // Even when WinForms deems it active: a box shown again may have lost the X focus.
             if (X == IntPtr.Zero) X = XOpenDisplay(IntPtr.Zero);
             IntPtr w = f.Handle;
@@ -85,6 +86,21 @@ namespace StockInPDA.Tests
             XFlush(X);
             for (int i = 0; i < 25 && Form.ActiveForm != f; i++) Pump(20);
             Pump(60);
+        }
+
+        /// <summary>Mono's X11 keyboard turns Esc into a KeyPress (char 27), which the boxes act
+        /// on, only through its X input method. Its start sometimes fails ("Could not set X locale
+        /// modifiers") when another thread of the test host uses the C locale at that moment; the
+        /// input method is then set up again, as the start would have done it.</summary>
+        static void InputMethod()
+        {
+            const System.Reflection.BindingFlags Tout = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static
+                | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
+            object clavier = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11")?.GetField("Keyboard", Tout)?.GetValue(null);
+            if (clavier == null || (IntPtr)clavier.GetType().GetField("xim", Tout).GetValue(clavier) != IntPtr.Zero) return;
+            clavier.GetType().GetMethod("SetupXIM", Tout).Invoke(clavier, null);
+            IntPtr fenetre = (IntPtr)clavier.GetType().GetField("client_window", Tout).GetValue(clavier);
+            if (fenetre != IntPtr.Zero) clavier.GetType().GetMethod("FocusIn", Tout).Invoke(clavier, new object[] { fenetre });
         }
 
         static IntPtr X;
@@ -102,6 +118,9 @@ namespace StockInPDA.Tests
             FPrin.Units.FPrin.VG_FMenuCour = "";
             FDeclar.Units.FDeclar.VG_GTabInfoMenu = new FDeclar.TInfoMenu[6];
         }
+
+        /// <summary>Steps that Run hands on only once their condition holds (JobFichiers.Si).</summary>
+        public static readonly Dictionary<Action, Func<bool>> Conditions = new Dictionary<Action, Func<bool>>();
 
         public static R Run<R>(Func<R> show, params Action[] steps)
         {
@@ -127,6 +146,8 @@ namespace StockInPDA.Tests
                 if (queue.Count > 0)
                 {
                     Action step = queue.First.Value;
+                    Func<bool> pret;
+                    if (Conditions.TryGetValue(step, out pret) && !pret()) return;
                     queue.RemoveFirst();
                     running = top;
                     // Run outside the tick, so that a step opening a further box leaves the timer

@@ -34,13 +34,14 @@ namespace StockInPDA.Tests
             Assert.Equal(0, FpollPrincipal.Units.FpollPrincipal.POLLCO_FICPARAM(true, D.VG_GRepProg + "\\" + D.VG_GNomFicPar, 1, 251, "Anonyme", 2, "127.0.0.1", serveur.Port));
         }
 
-        /// <summary>A step given twice, acting once, when pret holds: BoxDriver may hand a step
-        /// to the main window in the gap between two boxes, before the program has moved on.</summary>
+        /// <summary>A step that BoxDriver hands on only when pret holds: otherwise it may hand it
+        /// to the main window in the gap between two boxes, or to a box still closing, before the
+        /// program has moved on.</summary>
         public static Action[] Si(Func<bool> pret, Action a)
         {
-            bool fait = false;
-            Action x = () => { if (!fait && pret()) { fait = true; a(); } };
-            return new[] { x, x };
+            Action x = () => a();
+            Conditions[x] = pret;
+            return new[] { x };
         }
 
         public string Fic(string nom) => Path.Combine(Rep, nom);
