@@ -62,7 +62,7 @@ namespace StockInPDA.Tests
             { "{DOWN}", "Down" }, { "{UP}", "Up" }, { "{SPACE}", "space" },
         };
 
-        static void Xdotool(string args)
+        public static void Xdotool(string args)
         {
             var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", args) { UseShellExecute = false });
             p.WaitForExit(5000);

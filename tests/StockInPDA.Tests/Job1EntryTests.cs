@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using Xunit;
 using P = Fproprietes.Units.Fproprietes;
 using static StockInPDA.Tests.BoxDriver;
+using static StockInPDA.Tests.BoxSuite;
+using static StockInPDA.Tests.JobFichiers;
 
 namespace StockInPDA.Tests
 {
@@ -49,20 +51,7 @@ namespace StockInPDA.Tests
             Effacer();
         }
 
-        static string Textes() => string.Join("|", Descendants(Top()).OfType<Label>().Where(l => l.Visible).Select(l => l.Text));
-
-        static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) =>
-            c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
-
-        /// <summary>A step given twice: BoxDriver may hand a step to the window then on top in
-        /// the gap between two boxes (a box closes, DoEvents, the next opens) or to a box still
-        /// closing; the copy meant for another window, or following one that acted, does nothing.</summary>
-        static Action[] Deux(Func<bool> pour, Action action)
-        {
-            bool fait = false;
-            Action a = () => { if (!fait && pour()) { fait = true; action(); } };
-            return new[] { a, a };
-        }
+        static string Textes() => string.Join("|", Tous(Top()).OfType<Label>().Where(l => l.Visible).Select(l => l.Text));
 
         static bool Titre(string titre) => !(Top() is FPrin.Formprin) && Textes().StartsWith(" " + titre + "|");
 
@@ -70,10 +59,7 @@ namespace StockInPDA.Tests
         /// there (the box being reused, it may still pass for active while X has the focus
         /// elsewhere).</summary>
         static Action[] Boite(string titre, string keys) =>
-            Deux(() => Titre(titre), () => { Tap(Descendants(Top()).OfType<TextBox>().First(t => t.Visible)); Keys(keys); });
-
-        static string Title(FPrin.Formprin f) =>
-            f.Panneaumenu.Controls.OfType<Label>().First(l => l.Visible && l.Top == 3 && l.Left == 0).Text.Trim();
+            Si(() => Titre(titre), () => { Tap(Tous(Top()).OfType<TextBox>().First(t => t.Visible)); Keys(keys); });
 
         [Fact]
         public void EntryRefusesAnUnknownArticleAndWritesTheRecord()
@@ -83,9 +69,9 @@ namespace StockInPDA.Tests
             Run(() => f.ShowDialog(), new Action[] {
                 () => { for (int i = 0; i < 50 && f.Panneaumenu.Controls.OfType<FBoutons.ButtonE>().All(b => !b.Visible); i++) Pump(200); Keys("1"); } }
                 .Concat(Boite("ChampDem1", "DEPOT1{ENTER}"))              // common field 1, then menu 1
-                .Concat(Deux(() => Top() == f, () => { menu = Title(f); Keys("1"); }))   // SAISIE
+                .Concat(Si(() => Top() == f, () => { menu = Title(f); Keys("1"); }))   // SAISIE
                 .Concat(Boite("Article", "ART009{ENTER}"))                // read (wedge): key not found
-                .Concat(Deux(() => Titre("Information"), () => { refus = Textes(); Click("Btn1Ok"); }))
+                .Concat(Si(() => Titre("Information"), () => { refus = Textes(); Click("Btn1Ok"); }))
                 .Concat(Boite("Article", "{BS}{BS}{BS}{BS}{BS}{BS}ART002{ENTER}"))
                 .Concat(Boite("Quantite", "{BS}12{ENTER}"))
                 .Concat(Boite("Emplacement", "A-01{ENTER}"))              // record written

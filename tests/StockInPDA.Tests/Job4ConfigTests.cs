@@ -21,8 +21,6 @@ namespace StockInPDA.Tests
         readonly string Ini, Par, Config;
         readonly PollTests.Serveur Serveur;
 
-        static string Fic(string nom) => (D.VG_GRepProg + "\\" + nom).Replace('\\', Path.DirectorySeparatorChar);
-
         public Job4ConfigTests()
         {
             D.INITDECLAR();

@@ -13,6 +13,13 @@ namespace StockInPDA.Tests
         public static string[] Buttons(FPrin.Formprin f) =>
             f.Panneaumenu.Controls.OfType<FBoutons.ButtonE>().Where(b => b.Visible).Select(b => b.Text).ToArray();
 
+        /// <summary>The title of the menu the main window shows.</summary>
+        public static string Title(FPrin.Formprin f) =>
+            f.Panneaumenu.Controls.OfType<Label>().First(l => l.Visible && l.Top == 3 && l.Left == 0).Text.Trim();
+
+        /// <summary>A file beside the program.</summary>
+        public static string Fic(string nom) => (FDeclar.Units.FDeclar.VG_GRepProg + "\\" + nom).Replace('\\', System.IO.Path.DirectorySeparatorChar);
+
         /// <summary>The main window as a new start shows it, at its root menu (10 s at most).</summary>
         public static FPrin.Formprin Start()
         {
@@ -29,7 +36,7 @@ namespace StockInPDA.Tests
             top => top.Controls.Find("LabelTitre", true).Any(c => c.Visible && c.Text.Trim() == titre)
                 && top.Controls.Cast<Control>().SelectMany(Tous).Any(c => c is Label && c.Visible && c.Text.Contains(texte));
 
-        static System.Collections.Generic.IEnumerable<Control> Tous(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(Tous));
+        public static System.Collections.Generic.IEnumerable<Control> Tous(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(Tous));
 
         /// <summary>As BoxDriver.Run, but each step waits for its own box (by title) to be on top:
         /// between two boxes the main window is on top for a moment, and one box form is shown

@@ -6,6 +6,7 @@ using Xunit;
 using D = FDeclar.Units.FDeclar;
 using P = Fproprietes.Units.Fproprietes;
 using static StockInPDA.Tests.BoxDriver;
+using static StockInPDA.Tests.BoxSuite;
 
 namespace StockInPDA.Tests
 {
@@ -23,9 +24,6 @@ namespace StockInPDA.Tests
             if (f != null && !f.IsDisposed) f.Close();
             Pump(200);
         }
-
-        static string[] Buttons(FPrin.Formprin f) =>
-            f.Panneaumenu.Controls.OfType<FBoutons.ButtonE>().Where(b => b.Visible).Select(b => b.Text).ToArray();
 
         /// <summary>Starts the main window (at the root menu, as a new process would) and waits
         /// (at most 10 s) for it to be drawn; then opens the menus given by their digit.</summary>
@@ -50,13 +48,6 @@ namespace StockInPDA.Tests
             Run(() => { for (int i = 0; i < 300 && !fin; i++) Pump(100); }, steps.ToArray());
         }
 
-        static string Fic(string nom) => (D.VG_GRepProg + "\\" + nom).Replace('\\', Path.DirectorySeparatorChar);
-
-        static void Xdo(string args)
-        {
-            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", args) { UseShellExecute = false });
-            p.WaitForExit(5000);
-        }
 
         [Fact]
         public void CommunicationValiderWritesTheParFile()
@@ -127,9 +118,9 @@ namespace StockInPDA.Tests
             {
                 info = Find<Label>("Labelinfo").Text;
                 var p = Find<Control>("PictureBoxSignature").PointToScreen(new System.Drawing.Point(10, 10));
-                Xdo("mousemove " + p.X + " " + p.Y + " mousedown 1");
-                for (int i = 0; i < 8; i++) { Pump(60); Xdo("mousemove_relative -- 6 " + (i % 2 == 0 ? 3 : -2)); }
-                Xdo("mouseup 1");
+                Xdotool("mousemove " + p.X + " " + p.Y + " mousedown 1");
+                for (int i = 0; i < 8; i++) { Pump(60); Xdotool("mousemove_relative -- 6 " + (i % 2 == 0 ? 3 : -2)); }
+                Xdotool("mouseup 1");
                 Pump(300);
                 titre = Find<Label>("LabelTitre").Text;
                 Click("BtnAnnuler");

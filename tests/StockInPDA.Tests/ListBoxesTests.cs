@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -53,8 +52,8 @@ namespace StockInPDA.Tests
 
         static void Xdo(string args)
         {
-            if (args.StartsWith("sleep")) { Thread.Sleep(int.Parse(args.Substring(6))); return; }
-            using (var p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false })) p.WaitForExit(5000);
+            if (args.StartsWith("sleep")) Thread.Sleep(int.Parse(args.Substring(6)));
+            else BoxDriver.Xdotool(args);
         }
 
         // Pointer over a point of a control (its centre by default).

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Xunit;
 using P = Fproprietes.Units.Fproprietes;
 using static StockInPDA.Tests.BoxDriver;
+using static StockInPDA.Tests.BoxSuite;
 
 namespace StockInPDA.Tests
 {
@@ -27,12 +28,6 @@ namespace StockInPDA.Tests
         }
 
         public void Dispose() => File.Delete(Ini.Replace('\\', Path.DirectorySeparatorChar));
-
-        static string[] Buttons(FPrin.Formprin f) =>
-            f.Panneaumenu.Controls.OfType<FBoutons.ButtonE>().Where(b => b.Visible).Select(b => b.Text).ToArray();
-
-        static string Title(FPrin.Formprin f) =>
-            f.Panneaumenu.Controls.OfType<Label>().First(l => l.Visible && l.Top == 3 && l.Left == 0).Text.Trim();
 
         /// <summary>Waits (at most 10 s) for the start to draw the root menu.</summary>
         static void WaitForMenu(FPrin.Formprin f)
