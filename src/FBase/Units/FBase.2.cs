@@ -759,6 +759,7 @@ namespace FBase.Units
 						{
 							object error = ex is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)ex).WrappedException : ex;
 							Borland.Delphi.Units.System.fx = error;
+							result = -5;
 							Borland.Delphi.Units.System.fx = null;
 						}
 					}
