@@ -92,7 +92,7 @@ namespace FBase.Units
                 System.IO.FileStream fic = null;
                 try
                 {
-                    fic = new FileStream(pathnomfic, System.IO.FileMode.Open);
+                    fic = new FileStream(pathnomfic, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                 }
                 catch (Exception ex)
                 {
@@ -203,7 +203,7 @@ namespace FBase.Units
                                         Borland.Delphi.Units.System.fx = null;
                                     }
 
-                                    if (b == 0)
+                                    if (b == 0 && nbenregExt > 0)
                                     {
                                         // i runs in step with the record just read, so the number
                                         // written is the record's 1-based position in the file.
@@ -357,7 +357,7 @@ namespace FBase.Units
                 System.IO.FileStream FRecord = null;
                 try
                 {
-                    FRecord = new FileStream(pathnomfic, System.IO.FileMode.Open);
+                    FRecord = new FileStream(pathnomfic, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                 }
                 catch (Exception ex)
                 {
