@@ -553,6 +553,7 @@ namespace FBase.Units
 								}
 								catch (Exception)
 								{
+									Rds = -5;
 								}
 							}
 						}
