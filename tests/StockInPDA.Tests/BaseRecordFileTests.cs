@@ -90,6 +90,10 @@ namespace StockInPDA.Tests
             Assert.Equal(1, B.BF_LITENREG(bad, Lg, 1, ref l));
             Assert.Equal(-2, B.BF_RECHENREG(bad, Lg, "A1", 1, false, ref l));
             Assert.Equal(1, B.BF_ECRASEENREG(bad, Lg, 0, 1, "B2", 32, true));
+            string src = Fic("src", "A1");
+            int pos = 0;
+            Assert.Equal(-3, B.BF_COPIEFICVERSFICDIFF(src, bad, Lg, Lg, ref pos, 0, 0, 0, "", "", true));
+            Assert.True(File.Exists(src));                                              // a failed copy keeps its source
         }
 
         [Fact]

@@ -394,7 +394,7 @@ namespace FBase.Units
                 {
                     try
                     {
-                        Fstream = new System.IO.FileStream(pathnomfic, System.IO.FileMode.Open);
+                        Fstream = new System.IO.FileStream(pathnomfic, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
 
                         if (Fstream == null)
                         {
@@ -1127,8 +1127,8 @@ namespace FBase.Units
                     posDest = 0;
                 };
 
-                // The source is deleted when asked, even if the copy failed.
-                if (SuppFicOrig == true)
+                // The source is deleted when asked, only if the copy did not fail.
+                if (SuppFicOrig == true && realenrendu >= 0)
                 {
                     B_EFFACEFIC(pathnomficOrig, true);
                 };
