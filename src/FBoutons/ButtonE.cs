@@ -48,6 +48,10 @@ namespace FBoutons
 			{
 				if ((Width > 0) && (Height > 0))
 				{
+					if (VG_FDoubleBuffer != null)
+					{
+						VG_FDoubleBuffer.Dispose();
+					}
 					VG_FDoubleBuffer = new Bitmap(Width, Height);
 				}
 			}
