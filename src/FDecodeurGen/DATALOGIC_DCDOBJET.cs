@@ -308,8 +308,12 @@ namespace FDecodeurGen
             {
                 Disposed = true;
                 this.DATALOGIC_STOPSCAN();
-                // The device is released right after the stop signal, without waiting for the
-                // thread, so the thread's deregistration may run after deinit.
+                // The device is released only after the thread has ended, so the thread's
+                // deregistration runs before deinit.
+                if (DcdThread != null && DcdThread != Thread.CurrentThread)
+                {
+                    DcdThread.Join();
+                }
                 if (DcdHdle != IntPtr.Zero)
                 {
                     FDecodeurGen.Units.FDecodeurGen.DATALOGIC_deinit(DcdHdle.ToInt32());
