@@ -88,8 +88,7 @@ namespace FDecodeurGen
 			DcdPresentation = false;
 			DcdPresentationTimeOut = 0;
 			// Records whether DataWedge was active when the scanner was opened, as 1 or 0.
-			// STOPSCAN restarts DataWedge only when this holds 2, which nothing in this class
-			// assigns.
+			// STOPSCAN restarts DataWedge only when this holds 1.
 			if (FDecodeurGen_Unit.MOTOROLA_DATAWEDGEACTIF() == flag)
 			{
 				DcdWedgeActifOuverture = 1;
@@ -127,6 +126,7 @@ namespace FDecodeurGen
 				try
 				{
 					TObjectHelper.Free(FDecodeurGen_Unit.Xtimer);
+					FDecodeurGen_Unit.Xtimer = null;
 				}
 				catch (Exception ex6)
 				{
@@ -401,7 +401,7 @@ namespace FDecodeurGen
 			// the later steps.
 			if (!(DcdHdle == IntPtr.Zero))
 			{
-				if (DcdWedgeActifOuverture == 2)
+				if (DcdWedgeActifOuverture == 1)
 				{
 					FDecodeurGen_Unit.MOTOROLA_DATAWEDGESTART();
 				}
