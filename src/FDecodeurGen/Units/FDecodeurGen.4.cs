@@ -29,7 +29,7 @@ public sealed partial class FDecodeurGen {
 		if (System.String.Compare(ProgID, "") != 0) {
 			result = null;
 			try {
-				ClasseType = System.Reflection.Assembly.GetExecutingAssembly().GetType("System.Type");
+				ClasseType = typeof(System.Object).Assembly.GetType("System.Type");
 			} catch (System.Exception __Ex) {
 				System.Exception E = (__Ex is System.Runtime.CompilerServices.RuntimeWrappedException) ? (((System.Runtime.CompilerServices.RuntimeWrappedException)__Ex).WrappedException as System.Exception) : __Ex;
 				TryEx = E;
