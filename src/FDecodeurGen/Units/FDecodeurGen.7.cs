@@ -255,6 +255,7 @@ namespace FDecodeurGen.Units
                             XTickAttEnCours = false;
                         }
                     }
+                    XTickAttEnCours = false;
                 }
             }
         }
