@@ -582,7 +582,7 @@ namespace FExcel
 						}
 					}
 					while (!done);
-					if (err == "")
+					if ((err == "") && affected)
 					{
 						Tab_ColInfo[NoCol - 1].ColAffecte = affected;
 					}
