@@ -31,6 +31,17 @@ namespace StockInPDA.Tests
         }
 
         [Fact]
+        public void PickListColumnsAndNumbersTooLongForTheirField()
+        {
+            // A column without its start is left out, and the valid column after it stays.
+            FListeChoix.TLigCol[] cols = null;
+            Assert.True(FListeChoix.Units.FListeChoix.CHARGECOLONNESLISTVIEW(new ListView(), 0, ref cols, "A,5,,2;B,5,3,2;", 10, true));
+            // An integer too long for its field is written as zero, not cut to its first digits.
+            Assert.Equal("000", FListeChoix.Units.FListeChoix.BOURRE("12345", 3, 5));
+            Assert.Equal("+00", FListeChoix.Units.FListeChoix.BOURRE("+1234", 3, 5));
+        }
+
+        [Fact]
         public void PickListSearchesTheFileAndReturnsTheChosenRecord()
         {
             string dir = Path.Combine(Path.GetTempPath(), "box-" + Guid.NewGuid().ToString("N"));

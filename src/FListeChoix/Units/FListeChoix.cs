@@ -766,7 +766,15 @@ namespace FListeChoix.Units
 							}
 							else
 							{
-								unchamp = unchamp.Substring(0, lgchamp);
+								unchamp = "";
+								while (LONGUEUR(unchamp) < lgchamp - (sign == 0 ? 0 : 1))
+								{
+									unchamp = "0" + unchamp;
+								}
+								if (sign != 0)
+								{
+									unchamp = "+" + unchamp;
+								}
 							}
 						}
 						else if (lgchamp == 1)
@@ -1177,6 +1185,7 @@ namespace FListeChoix.Units
 							nomficlist = "";
 							suffixeficlist = "";
 							numchamp = 1;
+							erreur = 0;
 							break;
 						default:
 							switch (numchamp)
