@@ -513,12 +513,12 @@ namespace FPrin
 							if ( (n > 0)   && (FDeclar.Units.FDeclar.VG_GTabInfoMenuSig[MenuNumi - 1].SigActivation == 2)  || 
 								(FDeclar.Units.FDeclar.VG_GTabInfoMenuSig[MenuNumi - 1].SigActivation == 3) )
 							{
-								SigNumCh = 1;
+								SigNumCh = 1 + (DataFin?.Length ?? 0);
 								SigType = 0;
 								Str1 = n.ToString();
 								// Finds the 1-based offset of signature field n in the found
 								// record. Every 'V', 'W' or '1'..'5' field is 60 characters, so
-								// the third such field starts at 121.
+								// the third such field starts 120 characters after the stamp.
 								for (int Indice = 1; Indice <= (ListeEcrit?.Length ?? 0); Indice++)
 								{
 									Car = ListeEcrit[Indice - 1];
