@@ -1027,32 +1027,32 @@ namespace FPrin
 					TabInfoClef[Pos - 1].PosXLibelle = "";
 					TabInfoClef[Pos - 1].PosXAnnexe = "";
 				}
-				// Increment widths 2..5 reject record counts above 3, 4, 5 and 6 respectively.
-				// Other widths are not checked here.
+				// Increment formats 2..5 (3 to 6 digits) reject record counts above 999, 9999,
+				// 99999 and 999999 respectively. Other formats are not checked here.
 				if (Borland.Delphi.Units.System.ha(res, "") == 0 && C_Increment == C_Actif)
 				{
 					switch (IL_IncIncrement)
 					{
 						case 2: 
-							if (LXDAT > 3)
+							if (LXDAT > 999)
 							{
 								res = "Le format du champ incrément est trop court";
 							}
 							break;
 						case 3: 
-							if (LXDAT > 4)
+							if (LXDAT > 9999)
 							{
 								res = "Le format du champ incrément est trop court";
 							}
 							break;
 						case 4: 
-							if (LXDAT > 5)
+							if (LXDAT > 99999)
 							{
 								res = "Le format du champ incrément est trop court";
 							}
 							break;
 						case 5: 
-							if (LXDAT > 6)
+							if (LXDAT > 999999)
 							{
 								res = "Le format du champ incrément est trop court";
 							}
