@@ -2876,7 +2876,7 @@ namespace FboitesDiverses
 							if (nb > XformAppelante.Width)
 							{
 								d = false;
-								adjPositemdeb = (nb - XformAppelante.Width);
+								adjPositemdeb = nb;
 							}
 						}
 						else
@@ -3779,11 +3779,11 @@ namespace FboitesDiverses
 								}
 								else
 								{
-									nnum9 = nnum9 + 1;
-									if (nnum9 >= 10)
+									if (nnum9 >= 9)
 									{
 										break;
 									}
+									nnum9 = nnum9 + 1;
 									infobtn5[(nnum9 -1)] = (tt);
 									aa = fgeneral.TAILLETEXTE(tt, Btn5FauxBouton.Font, true);
 									largeuritem = (aa.Width);
