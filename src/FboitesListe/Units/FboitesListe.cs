@@ -27,7 +27,7 @@ namespace FboitesListe.Units
             {
                posligfic = 0;
             }
-            if (poscarlig < 0)
+            if (poscarlig <= 0)
             {
                poscarlig = 1;
             }
@@ -1283,15 +1283,9 @@ namespace FboitesListe.Units
                            unchamp = "0";
                         else
                         {
-                           unchamp = unchamp ?? "";
-                           if (lgchamp > unchamp.Length)
-                           {
-                              unchamp = unchamp.PadRight(lgchamp);
-                           }
-                           else
-                           {
-                              unchamp = unchamp.Substring(0, lgchamp);
-                           }
+                           if (signe == 0)
+                              unchamp = "0".PadLeft(lgchamp, '0');
+                           else unchamp = "+" + "0".PadLeft(lgchamp - 1, '0');
                         }
                      }
                      else
