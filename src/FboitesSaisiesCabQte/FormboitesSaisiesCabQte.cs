@@ -913,6 +913,7 @@ namespace FboitesSaisiesCabQte
 			
 			int i = 0;
 			bool j = false;
+			double d = 0;
 			String TexteAtester = "";
 			TexteAtester = TextboxTexte.Text;
 			i = TexteAtester.Length;
@@ -933,7 +934,11 @@ namespace FboitesSaisiesCabQte
 				{
 					if (VG_FValMinSaisie != 0 || VG_FValMaxSaisie != 0 )
 					{
-						j = FboitesSaisiesCabQte.Units.FboitesSaisiesCabQte.VALMINMAXCOMP(TextboxTexte.Text, VG_FValMinSaisie, VG_FValMaxSaisie);
+						if (VG_FModeAff == 5 && double.TryParse(TexteAtester, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+						{
+							TexteAtester = FboitesSaisiesCabQte.Units.FboitesSaisiesCabQte.CONVREALTOSTRING(d + VG_FSaisieDefautr);
+						}
+						j = FboitesSaisiesCabQte.Units.FboitesSaisiesCabQte.VALMINMAXCOMP(TexteAtester, VG_FValMinSaisie, VG_FValMaxSaisie);
 					} else {
 						j = true;
 					}
@@ -2368,7 +2373,7 @@ namespace FboitesSaisiesCabQte
 								}
 							}
 							#endregion
-							TextboxTexte.Text = cour.ToString();
+							TextboxTexte.Text = cour.ToString(CultureInfo.InvariantCulture);
 							#region 'restitution de l'info dans le controle
 							// Reaching exactly the default quantity gives the intermediate signal
 							// when flag 4 was passed to AFFICHEFORM.

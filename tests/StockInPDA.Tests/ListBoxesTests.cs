@@ -83,11 +83,11 @@ namespace StockInPDA.Tests
             t.Start();
         }
 
-        static string QteBox(byte mode, double defaut, double max, ref double qte)
+        static string QteBox(byte mode, double defaut, double max, ref double qte, double min = 0)
         {
             string cab = "";
             char type = '\0';
-            return Qte.BOITESAISIECABDECIMAL(null, 0, mode, "Quantité", "Article 123", "Annuler", "Ok", "", false, 2, 0, max, 1, 0,
+            return Qte.BOITESAISIECABDECIMAL(null, 0, mode, "Quantité", "Article 123", "Annuler", "Ok", "", false, 2, min, max, 1, 0,
                 ref qte, "Qté", "Défaut", defaut, "", "", 0, 0, 0, ref cab, ref type);
         }
 
@@ -110,6 +110,11 @@ namespace StockInPDA.Tests
             string r;
             using (Pilote<FboitesSaisiesCabQte.FormboitesSaisiesCabQte>(f => new[] { Sur(Ctl(f, "TextboxTexte")), "click 1", "type 3", "key Return" }))
                 r = QteBox(5, 12, 100, ref qte);
+            Assert.Equal("15", r);
+            // The range holds for the sum: 3 is under the minimum of 5, 12 + 3 is not.
+            qte = 0;
+            using (Pilote<FboitesSaisiesCabQte.FormboitesSaisiesCabQte>(f => new[] { Sur(Ctl(f, "TextboxTexte")), "click 1", "type 3", "key Return" }))
+                r = QteBox(5, 12, 100, ref qte, 5);
             Assert.Equal("15", r);
             // 150 is over the maximum: Enter leaves the box open, Escape cancels it.
             using (Pilote<FboitesSaisiesCabQte.FormboitesSaisiesCabQte>(f => new[] { Sur(Ctl(f, "TextboxTexte")), "click 1", "type 150", "key Return", "sleep 300", "key Escape" }))
