@@ -1018,7 +1018,7 @@ internal static string LITORDRELIG(string nomscript, byte numlig, ref byte errfi
 	// When the name cannot be found as given, it is looked up in the work folder.
 	if (POLLCOTAILLEFIC(nomscript) <= 0)
 	{
-		nomscript = FpollExecute.nomrepoll + nomscript;
+		nomscript = FpollExecute.nomrepoll + "\\" + nomscript;
 	}
 	errfic = (byte)(0);
 	System.IO.StreamReader f;
