@@ -833,13 +833,52 @@ namespace FpollExecute.Units
 									status = ATTENDCARTCP(ref secondByte, 3000);
 									if (status == 1)
 									{
-										if (firstByte == 5 && secondByte != 0)
+										if (firstByte != 5)
+										{
+											do
+											{
+											}
+											while (ATTENDCARTCP(ref discarded, 500) == 1);
+											message = fChoixLangue.Units.fChoixLangue.IMSG("FPollExecute", 9, "Refus du protocole Socks5 du proxy : %", firstByte.ToString());
+										}
+										else if (secondByte != 0)
 										{
 											do
 											{
 											}
 											while (ATTENDCARTCP(ref discarded, 500) == 1);
 											message = fChoixLangue.Units.fChoixLangue.IMSG("FPollExecute", 6, "Réponse du proxy sur Connect : %", secondByte.ToString());
+										}
+										else
+										{
+											byte addressType = default;
+											int remaining = -1;
+											if (ATTENDCARTCP(ref discarded, 3000) == 1 && ATTENDCARTCP(ref addressType, 3000) == 1)
+											{
+												if (addressType == 1)
+												{
+													remaining = 6;
+												}
+												else if (addressType == 4)
+												{
+													remaining = 18;
+												}
+												else if (addressType == 3 && ATTENDCARTCP(ref discarded, 3000) == 1)
+												{
+													remaining = discarded + 2;
+												}
+											}
+											for (index = 1; index <= remaining; index++)
+											{
+												if (ATTENDCARTCP(ref discarded, 3000) != 1)
+												{
+													remaining = -1;
+												}
+											}
+											if (remaining < 0)
+											{
+												message = fChoixLangue.Units.fChoixLangue.IMSG("FPollExecute", 7, "Réponse partielle du proxy en Connect", "");
+											}
 										}
 									}
 									else if (status == -1)
