@@ -168,9 +168,9 @@ public sealed partial class FpollExecute
 								{
 								nbs++;
 								}
-							// Only characters seen while exactly two backslashes have been counted
-							// are copied. For "\\srv\share", the result is home + "\srv".
-							if (nbs == 2)
+							// Characters from the third backslash onward are copied, which drops
+							// the server name. For "\\srv\share", the result is home + "\share".
+							if (nbs >= 3)
 								{
 								Res = Res + Borland.Delphi.Units.System.hj(NomRepOrig[xx - 1]);
 								}
