@@ -1014,7 +1014,7 @@ namespace fgeneral.Units
 			else
 				if (ObjetAffiche is TreeView)
 			{
-				((TreeView)ObjetAffiche).HideSelection = true;
+				((TreeView)ObjetAffiche).HideSelection = false;
 				if (FMateriel.Units.FMateriel.M_PDA() == true)
 					TxSel = true;
 			}
