@@ -188,7 +188,7 @@ namespace fgeneral.Units {
                                     }
                                 }
                                 if (Borland.Delphi.Units.System.ha(ligne, "") == 0) {
-                                    if ((infocharge == 1) || (infocharge == 2)) {
+                                    if (infocharge != 0) {
                                         ajoutligne = false;
                                     }
                                 } else {
@@ -796,7 +796,7 @@ namespace fgeneral.Units {
                     Colonne = (-1);
                 }
                 if ((Colonne >= 0) && (Colonne < nbcol)) {
-                    if (Index == 0) {
+                    if ((Index == 0) && (Insere == true)) {
                         if (Colonne == 0) {
                             item = new ListViewItem(Info);
                         } else {
