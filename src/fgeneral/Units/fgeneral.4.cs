@@ -1401,9 +1401,12 @@ namespace fgeneral.Units
 
       if (taille >= 0)
       {
-        // The target is removed first because File.Move throws when the destination exists. If
-        // that delete fails, the move fails and false is returned.
-        EFFACEFIC(pathnomficnew);
+        // A target that is a different file is removed first because File.Move throws when the
+        // destination exists. If that delete fails, the move fails and false is returned.
+        if (!MEMEFIC(pathnomficorig, pathnomficnew))
+        {
+          EFFACEFIC(pathnomficnew);
+        }
         try
         {
           System.IO.File.Move(pathnomficorig, pathnomficnew);
@@ -1421,6 +1424,21 @@ namespace fgeneral.Units
       bool retour;
       retour = Result;
       return retour;
+    }
+
+    /// <summary>
+    /// Returns true when both paths resolve to the same full path, ignoring letter case.
+    /// </summary>
+    private static bool MEMEFIC(string chemin1, string chemin2)
+    {
+      try
+      {
+        return string.Equals(new System.IO.FileInfo(chemin1).FullName, new System.IO.FileInfo(chemin2).FullName, StringComparison.OrdinalIgnoreCase);
+      }
+      catch (Exception)
+      {
+        return false;
+      }
     }
   }
 }
