@@ -159,7 +159,9 @@ namespace fgeneral.Units
                         visee.Close();
                     }
                     catch (System.Exception e)
-                    { }
+                    {
+                        if (RETCOPIEFIC == 0) RETCOPIEFIC = 3;
+                    }
                     // si la copie est ok on change l'etat du fichier dest en clectseul si l'orig est en clectseul
                     // si ajout=false alors le ecrit lect seul du dest est mis d'après lecteur seul du orig
                     if (RETCOPIEFIC == 0)
