@@ -905,6 +905,9 @@ namespace fgeneral.Units
             }
             return result;
         }
+        // Tampon du dernier son joué en asynchrone, maintenu fixe en mémoire pendant sa lecture.
+        private static GCHandle sonAsyncEpingle;
+
         /// <summary>
         /// Exécution d'un son en mémoire codé à la norme WAV (PlaySound de COREDLL).
         /// Renvoie FALSE si impossible.
@@ -932,7 +935,13 @@ namespace fgeneral.Units
                             Application.DoEvents();
                         }
                         else
+                        {
+                            GCHandle ancien = sonAsyncEpingle;
+                            sonAsyncEpingle = GCHandle.Alloc(BufferWav, GCHandleType.Pinned);
                             result = PlaySoundX(BufferWav, IntPtr.Zero, 7);
+                            if (ancien.IsAllocated)
+                                ancien.Free();
+                        }
                     }
                     else
                     {
@@ -943,7 +952,13 @@ namespace fgeneral.Units
                             Application.DoEvents();
                         }
                         else
+                        {
+                            GCHandle ancien = sonAsyncEpingle;
+                            sonAsyncEpingle = GCHandle.Alloc(BufferWav, GCHandleType.Pinned);
                             result = PlaySoundPC(BufferWav, 7);
+                            if (ancien.IsAllocated)
+                                ancien.Free();
+                        }
                     }
                 }
                 catch (Exception e)
