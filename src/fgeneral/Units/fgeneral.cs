@@ -252,8 +252,13 @@ namespace fgeneral.Units
         /// <summary>
         /// PlaySound
         /// </summary>
+        internal static bool PlaySoundPC(byte[] bufferwav, int dwFlags)
+        {
+            return PlaySoundPCNative(bufferwav, IntPtr.Zero, dwFlags);
+        }
+
         [DllImport("WinMM.dll", EntryPoint="PlaySound")]
-        internal extern static bool PlaySoundPC(byte[] bufferwav, int dwFlags);
+        private extern static bool PlaySoundPCNative(byte[] bufferwav, nint hModule, int dwFlags);
 
         /// <summary>
         /// MessageBeep
