@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace FpollExecute.Units;
@@ -1357,6 +1358,9 @@ public sealed partial class FpollExecute
         return POLLCOECRITLIGFIC;
     }
     
+    // Buffer of the last sound played asynchronously, kept pinned while it plays.
+    private static GCHandle sonAsyncEpingle;
+
     // Asynchrone = false : attend la fin du son avant de sortir
 
     /// <summary> POLLCOEXECWAVMEM </summary>
@@ -1385,7 +1389,11 @@ public sealed partial class FpollExecute
                     }
                     else
                     {
+                        GCHandle ancien = sonAsyncEpingle;
+                        sonAsyncEpingle = GCHandle.Alloc(BufferWav, GCHandleType.Pinned);
                         Resultat = PlaySoundX(BufferWav, IntPtr.Zero, 7); // SND_ASYNC + SND_NODEFAULT + SND_MEMORY
+                        if (ancien.IsAllocated)
+                            ancien.Free();
                     }
                 }
                 else
@@ -1398,7 +1406,11 @@ public sealed partial class FpollExecute
                     }
                     else
                     {
+                        GCHandle ancien = sonAsyncEpingle;
+                        sonAsyncEpingle = GCHandle.Alloc(BufferWav, GCHandleType.Pinned);
                         Resultat = PlaySoundPC(BufferWav, 7); // SND_ASYNC + SND_NODEFAULT + SND_MEMORY
+                        if (ancien.IsAllocated)
+                            ancien.Free();
                     }
                 }
             }

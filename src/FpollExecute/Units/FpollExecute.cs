@@ -156,8 +156,13 @@ namespace FpollExecute.Units
 		[DllImport("Coredll.dll", EntryPoint = "CryptGenRandom", CharSet = CharSet.Auto)]
 		internal static extern bool CryptGenRandom(IntPtr hProv, int dwLen, byte[] pbBuffer);
 
+		internal static bool PlaySoundPC(byte[] bufferwav, int dwFlags)
+		{
+			return PlaySoundPCNative(bufferwav, IntPtr.Zero, dwFlags);
+		}
+
 		[DllImport("WinMM.dll", EntryPoint = "PlaySound")]
-		internal static extern bool PlaySoundPC(byte[] bufferwav, int dwFlags);
+		private static extern bool PlaySoundPCNative(byte[] bufferwav, IntPtr hModule, int dwFlags);
 
 		[DllImport("Dl_Api.dll", EntryPoint = "DLBEEPER_Play")]
 		internal static extern void DAT_SoundBeeper(int nDuration_ms, int nFrequency_hz, bool bAsync, bool bHighPriorityTask);
