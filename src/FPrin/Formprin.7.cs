@@ -1098,11 +1098,11 @@ namespace FPrin
 					{
 						if (Borland.Delphi.Units.System.ha(NOMFICTRIE, "") != 0)
 						{
-							CSTREAM = new FileStream(NOMFICTRIE, FileMode.Open);
+							CSTREAM = new FileStream(NOMFICTRIE, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 						}
 						else
 						{
-							CSTREAM = new FileStream(NOMFIC, FileMode.Open);
+							CSTREAM = new FileStream(NOMFIC, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 						}
 					}
 					catch (System.Exception E)

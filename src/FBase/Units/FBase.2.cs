@@ -819,7 +819,7 @@ namespace FBase.Units
 			{
 				try
 				{
-					stream = new FileStream(pathnomfic, FileMode.Open);
+					stream = new FileStream(pathnomfic, FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
 				}
 				catch (Exception ex)
 				{

@@ -123,7 +123,7 @@ namespace FBase.Units
 					FileStream fs2 = null;
 					try
 					{
-						identifiant = new FileStream(pathnomficorig, FileMode.Open);
+						identifiant = new FileStream(pathnomficorig, FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
 					}
 					catch (Exception)
 					{

@@ -175,7 +175,7 @@ namespace FBase.Units
 	B_error = 0;
     st_entree = null;
      try{
-         st_entree = new FileStream(pathnomficlit, FileMode.Open);
+         st_entree = new FileStream(pathnomficlit, FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
      }
      catch{
          st_entree = null;

@@ -374,7 +374,7 @@ namespace FBase.Units
             int Result;
             try
             {
-                streamficrech = new System.IO.FileStream(pathnomficrech, System.IO.FileMode.Open);
+                streamficrech = new System.IO.FileStream(pathnomficrech, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                 if (streamficrech == null)
                     Result = -1;
                 else

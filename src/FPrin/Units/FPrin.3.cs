@@ -431,7 +431,7 @@ namespace FPrin.Units {
                 try {
                     // A missing or unopenable file is swallowed here. nbEnreg stays 0, so the
                     // result is 0 and nothing is written.
-                    fic = new System.IO.FileStream(nomFic,System.IO.FileMode.Open);
+                    fic = new System.IO.FileStream(nomFic,System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                     if(fic!=null) {
                         int taille = (int)fic.Length;
                         if(taille>0) {

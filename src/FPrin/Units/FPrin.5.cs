@@ -448,7 +448,7 @@ namespace FPrin.Units
                     fileStream = null;
                     try
                     {
-                        fileStream = new System.IO.FileStream(path, System.IO.FileMode.Open);
+                        fileStream = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                         if (fileStream == null)
                         {
                             status = 3;
