@@ -787,6 +787,7 @@ namespace FBase.Units
 						}
 						catch (Exception)
 						{
+							Rds = -5;
 						}
 						// Removing a whole file is reported as 0 records left. The file is also
 						// deleted when it was already empty, though Rds stays -1.

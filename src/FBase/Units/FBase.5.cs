@@ -504,7 +504,7 @@ namespace FBase.Units
                         st_sortie.Write(Mem,0,(int)taille_fic);
                     }
                     catch{  B_error=8; }
-                    try{ st_sortie.Close();} catch{}
+                    try{ st_sortie.Close();} catch{ B_error=8; }
                 }
 
                 B_BloqueStopDemande = false;

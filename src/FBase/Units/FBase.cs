@@ -469,11 +469,12 @@ namespace FBase.Units
                         catch (Exception) {
                         }
                         try  {
-                            // The file is closed even after an error, and failures to close are
-                            // swallowed.
+                            // The file is closed even after an error. A failure to close (its last
+                            // write not flushed) is a write error.
                             FIns.Close();
                         }
                         catch (Exception) {
+                            Bvreturn = -5;
                         }
                     }
                 }

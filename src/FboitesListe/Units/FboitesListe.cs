@@ -210,6 +210,7 @@ namespace FboitesListe.Units
                {
                   object exobj = (ex is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException) ex).WrappedException : ex;
                   Borland.Delphi.Units.System.ExceptObject = exobj;
+                  nbligfic = -6;
                   Borland.Delphi.Units.System.ExceptObject = null;
                }
                fic = null;
@@ -465,6 +466,7 @@ namespace FboitesListe.Units
                {
                   object exobj = (ex is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException) ex).WrappedException : ex;
                   Borland.Delphi.Units.System.ExceptObject = exobj;
+                  nbligfic = -6;
                   Borland.Delphi.Units.System.ExceptObject = null;
                }
                fic = null;
@@ -797,6 +799,7 @@ namespace FboitesListe.Units
                      {
                         object exobj = (ex is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException) ex).WrappedException : ex;
                         Borland.Delphi.Units.System.ExceptObject = exobj;
+                        ret = -5;
                         Borland.Delphi.Units.System.ExceptObject = null;
                      }
                   }
