@@ -9,7 +9,7 @@ namespace StockInPDA.Tests
     /// <summary>The screenshot hot keys the desktop start sets up (AFFECTEHOTKEY, FHotKey): under
     /// Mono their Win32 entries are missing, and the start goes on without them.</summary>
     [Collection("Gui")]
-    public class Job7HotKeyTests
+    public class HotKeyTests
     {
         [Fact]
         public void StartGoesOnWithoutTheScreenshotHotKeys()

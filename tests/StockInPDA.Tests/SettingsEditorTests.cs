@@ -8,15 +8,15 @@ using static StockInPDA.Tests.BoxSuite;
 
 namespace StockInPDA.Tests
 {
-    /// <summary>Job 5 of issue 8: a settings editor (AFFICHEOBJETS/AFFICHEOPTIONS) run from the
+    /// <summary>A settings editor (AFFICHEOBJETS/AFFICHEOPTIONS) run from the
     /// main window as the program starts it; the changed value is saved to the .Ini when the
     /// configuration menu is left, and is in force after a new start.</summary>
     [Collection("Gui")]
-    public class Job5SettingsTests : IDisposable
+    public class SettingsEditorTests : IDisposable
     {
         readonly string Ini;
 
-        public Job5SettingsTests()
+        public SettingsEditorTests()
         {
             D.INITDECLAR();
             Ini = (D.VG_GRepProg + "\\" + D.VG_GNomFicIni).Replace('\\', Path.DirectorySeparatorChar);

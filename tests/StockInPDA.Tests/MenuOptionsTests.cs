@@ -73,7 +73,7 @@ namespace StockInPDA.Tests
     /// <summary>A menu's options (view and delete a line, send its dump, import), run from the
     /// program's start by keys under Xvfb.</summary>
     [Collection("Gui")]
-    public class Job2MenuOptionsTests : IDisposable
+    public class MenuOptionsTests : IDisposable
     {
         readonly JobFichiers j = new JobFichiers(
             "Prop_FichierVidageMenu1_Format", "2", "Prop_FichierVidageMenu1_NomFic", "Stock1.Xls", "Prop_FichierVidageMenu1_FicExiste", "3",

@@ -6,7 +6,7 @@ using static StockInPDA.Tests.BoxDriver;
 
 namespace StockInPDA.Tests
 {
-    /// <summary>Boxes opened one after another from a menu (jobs 4 and 5 of issue 8), each step
+    /// <summary>Boxes opened one after another from a menu (the configuration and settings jobs), each step
     /// waiting for its own box.</summary>
     static class BoxSuite
     {

@@ -15,7 +15,7 @@ namespace StockInPDA.Tests
     /// Application.Run shows it; each menu key is the first step of a BoxDriver run whose further
     /// steps drive the box it opens, and the run ends once the program is back at its menu.</summary>
     [Collection("Gui")]
-    public class Job6ToolsTests : IDisposable
+    public class ToolsTests : IDisposable
     {
         FPrin.Formprin f;
 

@@ -11,7 +11,7 @@ namespace StockInPDA.Tests
     /// <summary>The Fichiers menu (send all, import the label files, list them, delete them), run
     /// from the program's start by keys under Xvfb.</summary>
     [Collection("Gui")]
-    public class Job3FichiersTests : IDisposable
+    public class FichiersMenuTests : IDisposable
     {
         readonly JobFichiers j = new JobFichiers(
             "Prop_MenuPrin_Transmettre_Actif", "1", "Prop_MenuPrin_Transmettre_Liste", "12", "Prop_FichierImportLib1_Actif", "1",

@@ -10,18 +10,18 @@ using static StockInPDA.Tests.BoxSuite;
 
 namespace StockInPDA.Tests
 {
-    /// <summary>Job 4 of issue 8: the configuration is exported to a transfer server that has no
-    /// configuration folder yet (issue 11), the zero brings the defaults back, and the exported
+    /// <summary>The configuration job: the configuration is exported to a transfer server that has
+    /// no configuration folder yet, the zero brings the defaults back, and the exported
     /// configuration, chosen in the server's list, is imported, becomes the .Ini and is loaded; run
     /// from the main window as the program starts it, against the PollcomServer stand-in.</summary>
     [Collection("Gui")]
-    public class Job4ConfigTests : IDisposable
+    public class ConfigurationTests : IDisposable
     {
         readonly string tmp = Path.Combine(Path.GetTempPath(), "job4-" + Guid.NewGuid().ToString("N"));
         readonly string Ini, Par, Config;
         readonly PollTests.Serveur Serveur;
 
-        public Job4ConfigTests()
+        public ConfigurationTests()
         {
             D.INITDECLAR();
             Ini = Fic(D.VG_GNomFicIni);

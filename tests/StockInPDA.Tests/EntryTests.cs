@@ -14,11 +14,11 @@ namespace StockInPDA.Tests
     /// <summary>Stock-taking entry (MenuOpt_Lancement) from the program's start: a common field,
     /// then menu 1's fields, driven by keys under Xvfb; the record lands in StockInPDA_Data1.Dat.</summary>
     [Collection("Gui")]
-    public class Job1EntryTests : IDisposable
+    public class EntryTests : IDisposable
     {
         readonly string Rep;
 
-        public Job1EntryTests()
+        public EntryTests()
         {
             // Menu 1 alone: Article (text, barcode in wedge mode, key looked up in import file 1,
             // refused with its message when unknown), Quantite (number), Emplacement (text), then
