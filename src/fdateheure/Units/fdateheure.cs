@@ -234,8 +234,9 @@ namespace fdateheure.Units
                 n = p1976;
                 XBB = false;
                 // Leap years are found by stepping from 1976 in fours, so a year is flagged only
-                // when it lands exactly on 1980, 1984 and so on. Years up to 1980 are never
-                // flagged, and the loop stops once n passes annee. Example: annee 2024 gives n
+                // when it lands exactly on 1980, 1984 and so on. Years before 1980 are never
+                // flagged; the box's years, 1980 to 2099, hold no other leap years. The loop
+                // stops once n passes annee. Example: annee 2024 gives n
                 // values 1980 to 2024 and XBB true, then one more step to 2028 ends the loop.
                 do
                 {
