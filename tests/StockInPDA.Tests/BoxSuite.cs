@@ -67,6 +67,9 @@ namespace StockInPDA.Tests
                 }));
             };
             t.Start();
+            // The key that opens the first box goes to the window on top: after a box has closed,
+            // the X focus may still be on its gone window.
+            Activate(Top());
             try { show(); }
             finally { t.Stop(); t.Dispose(); }
             if (err != null) throw new Exception("box step failed", err);
