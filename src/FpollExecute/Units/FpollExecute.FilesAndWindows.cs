@@ -1377,6 +1377,9 @@ public sealed partial class FpollExecute
         {
             try
             {
+                GCHandle ancien = sonAsyncEpingle;
+                if (Asynchrone)
+                    sonAsyncEpingle = GCHandle.Alloc(BufferWav, GCHandleType.Pinned);
                 if (PollPda == true)
                 {
                     if (Asynchrone == false)
@@ -1389,11 +1392,7 @@ public sealed partial class FpollExecute
                     }
                     else
                     {
-                        GCHandle ancien = sonAsyncEpingle;
-                        sonAsyncEpingle = GCHandle.Alloc(BufferWav, GCHandleType.Pinned);
                         Resultat = PlaySoundX(BufferWav, IntPtr.Zero, 7); // SND_ASYNC + SND_NODEFAULT + SND_MEMORY
-                        if (ancien.IsAllocated)
-                            ancien.Free();
                     }
                 }
                 else
@@ -1406,13 +1405,11 @@ public sealed partial class FpollExecute
                     }
                     else
                     {
-                        GCHandle ancien = sonAsyncEpingle;
-                        sonAsyncEpingle = GCHandle.Alloc(BufferWav, GCHandleType.Pinned);
                         Resultat = PlaySoundPC(BufferWav, 7); // SND_ASYNC + SND_NODEFAULT + SND_MEMORY
-                        if (ancien.IsAllocated)
-                            ancien.Free();
                     }
                 }
+                if (Asynchrone && ancien.IsAllocated)
+                    ancien.Free();
             }
             catch
             {

@@ -923,6 +923,9 @@ namespace fgeneral.Units
             {
                 try
                 {
+                    GCHandle ancien = sonAsyncEpingle;
+                    if (Asynchrone)
+                        sonAsyncEpingle = GCHandle.Alloc(BufferWav, GCHandleType.Pinned);
                     if (FMateriel.Units.FMateriel.M_PDA() == breakIt)
                     {
                         if (Asynchrone == false)
@@ -935,13 +938,7 @@ namespace fgeneral.Units
                             Application.DoEvents();
                         }
                         else
-                        {
-                            GCHandle ancien = sonAsyncEpingle;
-                            sonAsyncEpingle = GCHandle.Alloc(BufferWav, GCHandleType.Pinned);
                             result = PlaySoundX(BufferWav, IntPtr.Zero, 7);
-                            if (ancien.IsAllocated)
-                                ancien.Free();
-                        }
                     }
                     else
                     {
@@ -952,14 +949,10 @@ namespace fgeneral.Units
                             Application.DoEvents();
                         }
                         else
-                        {
-                            GCHandle ancien = sonAsyncEpingle;
-                            sonAsyncEpingle = GCHandle.Alloc(BufferWav, GCHandleType.Pinned);
                             result = PlaySoundPC(BufferWav, 7);
-                            if (ancien.IsAllocated)
-                                ancien.Free();
-                        }
                     }
+                    if (Asynchrone && ancien.IsAllocated)
+                        ancien.Free();
                 }
                 catch (Exception e)
                 {
