@@ -59,6 +59,11 @@ namespace StockInPDA.Tests
             sup = 2;
             Assert.Equal(0, B.BF_SUPPRIMEENREG(p, Lg, 1, ref sup));                     // all gone: file deleted
             Assert.False(File.Exists(p));
+
+            string z = Fic("zero.dat", "K1", "K2");
+            pos = 1; nb = 1;
+            Assert.Equal(3, B.BF_INSEREENREG(z, Lg, ref pos, ref nb, "Z0", 0, false));   // pad 0, no CR LF, in the middle
+            Assert.Equal("Z0\0\0\0\0K1  \r\nK2  \r\n", File.ReadAllText(z, Encoding.GetEncoding(28591)));
         }
 
         [Fact]

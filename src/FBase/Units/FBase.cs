@@ -435,12 +435,13 @@ namespace FBase.Units
                                     }
                                 }
                                 if ( Bvreturn == 0 ) {
-                                    // The new records are written only when the pad byte is
-                                    // nonzero, CrLf is set, or carzero is false. Otherwise the
-                                    // inserted range keeps whatever bytes the shift left there.
-                                    // BF_INSEREENREG passes carzero true, and BF_INSEREENREGBIS
-                                    // passes false.
+                                    // The new records are written only when they hold text, the
+                                    // pad byte is nonzero, CrLf is set, or carzero is false.
+                                    // Otherwise the inserted range keeps whatever bytes the shift
+                                    // left there. BF_INSEREENREG passes carzero true, and
+                                    // BF_INSEREENREGBIS passes false.
                                     if ( 
+                                        ( i > 0 ) ||
                                         ( carbourrage != 0 ) ||
                                         CrLf ||
                                         ( ! carzero )
