@@ -65,6 +65,13 @@ namespace StockInPDA.Tests
         }
 
         [Fact]
+        public void LeftwardByteSearchWithItsStartExcludedBeginsOneByteBefore()
+        {
+            byte[] b = Encoding.ASCII.GetBytes("a;b;");
+            Assert.Equal((4, 2, 0), (B.B_POSGAUCHE(b, (byte)';', 4, false), B.B_POSGAUCHE(b, (byte)';', 4, true), B.B_POSGAUCHE(b, (byte)';', 5, true)));
+        }
+
+        [Fact]
         public void SequentialSearchFindsTheFirstLineAndCountsTheFollowingEqualOnes()
         {
             string p = Fic("s.txt", "1;pomme\r\n2;Poire\r\n3;poire\r\n4;kiwi\r\n"), l = null;

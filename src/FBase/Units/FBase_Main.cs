@@ -766,7 +766,7 @@ namespace FBase.Units
                     {
                         // When the start is excluded, the search goes from PosRech-1 toward index
                         // 1.
-                        if (PosRech >= D1)
+                        if (PosRech > D1)
                         {
                             PosRech = 0;
                             /* buté a 1 */
