@@ -199,7 +199,7 @@ namespace FDecodeurGen
 					r = 1;
 				}
 
-				if (r == -1) 
+				if (r < 0) 
 				{
 					if ((DcdLastHotKeyEtatUp == true)) 
 					{

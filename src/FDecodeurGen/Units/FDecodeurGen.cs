@@ -616,7 +616,7 @@ namespace FDecodeurGen.Units {
             bool Result = false;
             if( Key1 > 0 ) {
                 try {
-                        if( Win32_GetAsyncKeyState(Key1) == -1 ) 
+                        if( Win32_GetAsyncKeyState(Key1) < 0 ) 
                             Result = true;
                 } catch(Exception er) {
                     object e = (er is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException) er).WrappedException : er;
@@ -628,7 +628,7 @@ namespace FDecodeurGen.Units {
                     if( Key2 > 0 ) {
                             if( Key2 > 0 ) {
                                 try {
-                                        if( Win32_GetAsyncKeyState(Key2) == -1 ) 
+                                        if( Win32_GetAsyncKeyState(Key2) < 0 ) 
                                             Result = true;
                                 } catch(Exception er) {
                                     object e = (er is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException) er).WrappedException : er;
@@ -642,7 +642,7 @@ namespace FDecodeurGen.Units {
                     if( Key3 > 0 ) {
                             if( Key3 > 0 ) {
                                 try {
-                                        if( Win32_GetAsyncKeyState(Key3) == -1 ) 
+                                        if( Win32_GetAsyncKeyState(Key3) < 0 ) 
                                             Result = true;
                                 } catch(Exception er) {
                                     object e = (er is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException) er).WrappedException : er;
@@ -656,7 +656,7 @@ namespace FDecodeurGen.Units {
                     if( Key4 > 0 ) {
                             if( Key4 > 0 ) {
                                 try {
-                                        if( Win32_GetAsyncKeyState(Key4) == -1 ) 
+                                        if( Win32_GetAsyncKeyState(Key4) < 0 ) 
                                             Result = true;
                                 } catch(Exception er) {
                                     object e = (er is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException) er).WrappedException : er;
